@@ -1,0 +1,14 @@
+namespace PlatformHack
+{
+    public enum ItemTypes
+    {
+        JumpBoots,
+        StickyBoots,
+        GrappleHook,
+        HealthPotion,
+        ManaPotion,
+        SwordPowerup,
+        GunPowerup,
+        Treasure,
+    }
+}

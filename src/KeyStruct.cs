@@ -1,0 +1,9 @@
+namespace PlatformHack
+{
+    public struct KeyStruct
+    {
+        public bool DKey;
+        public bool KKey;
+        public bool QKey;
+    }
+}

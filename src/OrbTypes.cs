@@ -1,0 +1,12 @@
+namespace PlatformHack
+{
+    public enum OrbTypes
+    {
+        Health,
+        XP,
+        Power,
+        Melee,
+        Ranged,
+        Artifact,
+    }
+}

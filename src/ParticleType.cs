@@ -1,0 +1,11 @@
+namespace PlatformHack
+{
+    public enum ParticleType
+    {
+        Light,
+        Fire,
+        Lightning,
+        Ice,
+        Power,
+    }
+}

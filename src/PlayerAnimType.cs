@@ -1,0 +1,15 @@
+namespace PlatformHack
+{
+    public enum PlayerAnimType
+    {
+        Idle,
+        Run,
+        Jump,
+        Celebrate,
+        Die,
+        Hit,
+        Attack,
+        Shoot,
+        None,
+    }
+}

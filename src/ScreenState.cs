@@ -1,0 +1,10 @@
+namespace PlatformHack
+{
+    public enum ScreenState
+    {
+        TransitionOn,
+        Active,
+        TransitionOff,
+        Hidden,
+    }
+}

@@ -1,0 +1,9 @@
+namespace PlatformHack
+{
+    public enum SpecialTileType
+    {
+        Chest,
+        Exit,
+        Hive,
+    }
+}

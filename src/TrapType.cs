@@ -1,0 +1,12 @@
+namespace PlatformHack
+{
+    public enum TrapType
+    {
+        Spike,
+        MovingBlock,
+        Projectile,
+        Flame,
+        SpinningBlades,
+        FallingRock,
+    }
+}

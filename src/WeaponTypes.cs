@@ -1,0 +1,19 @@
+namespace PlatformHack
+{
+    public enum WeaponTypes
+    {
+        none = -1,
+        pistol,
+        auto,
+        shotgun,
+        cannon,
+        fist,
+        crowbar,
+        sword,
+        axe,
+        chainsaw,
+        grenade,
+        rocket,
+        flamethrower,
+    }
+}

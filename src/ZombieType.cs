@@ -1,0 +1,10 @@
+namespace PlatformHack
+{
+    public enum ZombieType
+    {
+        weak,
+        strong,
+        fast,
+        super
+    }
+}
