@@ -92,7 +92,7 @@ namespace PlatformHack
             Rectangle background = new Rectangle((int)textPosition.X - 32, (int)textPosition.Y - 16, (int)textSize.X + 64, (int)textSize.Y + 55 + 32);
 
             // Fade the popup alpha during transitions.
-            Color color = new Color(255, 255, 255, TransitionAlpha);
+            Color color = new Color(255, 255, 255, (int)TransitionAlpha);
 
             // Now we actually draw the thing.
             spriteBatch.Begin();

@@ -139,7 +139,7 @@ namespace PlatformHack
 
             Rectangle textureRectangle = new Rectangle((int)textPosition.X - 32, (int)textPosition.Y - 16,
                                               (int)textSize.X + 64, (int)textSize.Y + 32);
-            Color color = new Color(255, 255, 255, TransitionAlpha);
+            Color color = new Color(255, 255, 255, (int)TransitionAlpha);
             Color shadowColor = new Color(127, 127, 127, 127);
 
             spriteBatch.Begin();

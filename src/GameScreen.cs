@@ -15,7 +15,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Audio;
 #endregion
 
-using inputManager;
 
 namespace PlatformHack
 {   

@@ -862,7 +862,7 @@ namespace PlatformHack
                 {
                     // Shows at most one hint per level, only with hints on, no script triggers
                     // present and the player below level 10.
-                    if (!showedHint && game.gameOption.hintOptions == HintOption.On && this.scripts.Count == 0 && this.player.playerExperience.level < 10)
+                    if (!showedHint && game.gameOption.hintOptions == GameOptions.HintOptions.On && this.scripts.Count == 0 && this.player.playerExperience.level < 10)
                     {
                         game.DisplayPopup(Hints.GetRandomHint(r));
                         showedHint = true;

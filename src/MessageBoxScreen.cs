@@ -113,7 +113,7 @@ namespace PlatformHack
             // sits at (490,340), so the box is at (458,324) with size 364x127.
             Rectangle textureRectangle = new Rectangle((int)textPosition.X - 32, (int)textPosition.Y - 16,
                                               (int)textSize.X + 64, (int)textSize.Y + 32 + 55);
-            Color color = new Color(255, 255, 255, TransitionAlpha);
+            Color color = new Color(255, 255, 255, (int)TransitionAlpha);
 
             spriteBatch.Begin();
 

@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 
-using GameStateManagement;
 using Microsoft.Xna.Framework.Storage;
 using System.Xml.Serialization;
 

@@ -256,7 +256,7 @@ namespace PlatformHack
 
         public override void Draw(GameTime gameTime, SpriteBatch spriteBatch, bool draw)
         {
-            SpriteEffects flip = (boss.direction == Direction.Right) ? SpriteEffects.FlipHorizontally : SpriteEffects.None;
+            SpriteEffects flip = (boss.direction == FaceDirection.Right) ? SpriteEffects.FlipHorizontally : SpriteEffects.None;
 
             if (draw)
             {

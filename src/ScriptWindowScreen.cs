@@ -147,7 +147,7 @@ namespace PlatformHack
             Rectangle backgroundDim = new Rectangle((int)textPosition.X - 32, (int)textPosition.Y - 16, (int)textSize.X + 64, (int)textSize.Y + 32
 
                 );
-            Color UseColor = new Color(255, 255, 255, TransitionAlpha);
+            Color UseColor = new Color(255, 255, 255, (int)TransitionAlpha);
             Color UseColor2 = new Color(127, 127, 127, 127);
             spriteBatch.Begin();
             spriteBatch.Draw(game.TextureLoader.HUDTextures.ScriptPopupBG, outerRec, Color.White);
