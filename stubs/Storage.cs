@@ -48,7 +48,8 @@ namespace Microsoft.Xna.Framework.Storage
 
         public StorageContainer EndOpenContainer(IAsyncResult result)
         {
-            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
+            string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData,
+                Environment.SpecialFolderOption.DoNotVerify),
                 "PlatformHack", (string)result.AsyncState);
             Directory.CreateDirectory(folder);
             return new StorageContainer(folder);
