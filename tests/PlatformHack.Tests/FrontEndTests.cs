@@ -1,6 +1,7 @@
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
 using Xunit;
 
 namespace PlatformHack.Tests
@@ -25,6 +26,7 @@ namespace PlatformHack.Tests
                 Assert.NotNull(driver.Game.TextureLoader);
                 Assert.IsType<MainMenuScreen>(driver.Top<GameScreen>());
                 Assert.True(driver.Game.CompletedSplashScreen);
+                Assert.Equal(MediaState.Playing, MediaPlayer.State);
             }
         }
 
