@@ -42,6 +42,45 @@ namespace PlatformHack.Tests
             Frames(2);
         }
 
+        public void HoldUntil(Keys key, Func<bool> done)
+        {
+            heldKeys.Add(key);
+            FramesUntil(done);
+            heldKeys.Remove(key);
+        }
+
+        /// <summary>
+        /// Types text into the game window, as its TextInput event delivers it, then Enter.
+        /// </summary>
+        public void Type(string text)
+        {
+            MethodInfo onTextInput = typeof(GameWindow).GetMethod("OnTextInput", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (char c in text + "\r")
+                onTextInput.Invoke(Game.Window, new object[] { new TextInputEventArgs(c, c == '\r' ? Keys.Enter : Keys.None) });
+            Frames(2);
+        }
+
+        /// <summary>
+        /// From the title screen: Play Game, the first slot, the name, then on into the level.
+        /// </summary>
+        public void NewGame(string name)
+        {
+            Press(Keys.Enter);
+            Press(Keys.Enter);
+            Press(Keys.Enter);
+            Press(Keys.Enter);
+            Type(name);
+            FramesUntil(() => Game.currentLevel != null && !Game.currentLevel.isLoading);
+        }
+
+        public void FramesUntil(Func<bool> done, int maxFrames = 600)
+        {
+            for (int i = 0; i < maxFrames && !done(); i++)
+                Game.RunOneFrame();
+            if (!done())
+                throw new TimeoutException("the game did not get there in " + maxFrames + " frames");
+        }
+
         public T Top<T>() where T : GameScreen
         {
             GameScreen[] screens = Game.screenManager.GetScreens();
