@@ -36,17 +36,27 @@ namespace PlatformHack.Tests
 
         public void Press(Keys key)
         {
+            Hold(key);
+            Frames(2);
+            Release(key);
+            Frames(2);
+        }
+
+        public void Hold(Keys key)
+        {
             heldKeys.Add(key);
-            Frames(2);
+        }
+
+        public void Release(Keys key)
+        {
             heldKeys.Remove(key);
-            Frames(2);
         }
 
         public void HoldUntil(Keys key, Func<bool> done)
         {
-            heldKeys.Add(key);
+            Hold(key);
             FramesUntil(done);
-            heldKeys.Remove(key);
+            Release(key);
         }
 
         /// <summary>
@@ -71,6 +81,22 @@ namespace PlatformHack.Tests
             Press(Keys.Enter);
             Type(name);
             FramesUntil(() => Game.currentLevel != null && !Game.currentLevel.isLoading);
+        }
+
+        /// <summary>
+        /// Plays a map written by the test as level levelIndex of the given world, as LoadLevel
+        /// would once the level's name screen has gone.
+        /// </summary>
+        public Level PlayMap(GameWorlds world, int levelIndex, params string[] rows)
+        {
+            Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "TestMaps"));
+            File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "TestMaps", "map.txt"), string.Join("\n", rows));
+            Game.LoadWorld(world);
+            Game.levelIndex = levelIndex;
+            Game.currentLevel = new Level(Game.Services, "TestMaps/map.txt", levelIndex, Game);
+            Game.currentLevel.isLoading = false;
+            Game.gameState = GameState.Play;
+            return Game.currentLevel;
         }
 
         public void FramesUntil(Func<bool> done, int maxFrames = 600)

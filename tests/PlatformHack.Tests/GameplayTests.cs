@@ -1,0 +1,159 @@
+using System;
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace PlatformHack.Tests
+{
+    [Collection("Game")]
+    public class GameplayTests
+    {
+        [Fact]
+        public void AnEnemyKilledWithTheSwordDropsOrbsThatRaiseTheXP()
+        {
+            using (GameDriver driver = new GameDriver())
+            {
+                driver.Game.thisSaveGameData.playerInventory.Sword = true;
+                driver.Game.thisSaveGameData.playerExperience = Experience.LoadBuffedXP(5);
+                Level level = driver.PlayMap(GameWorlds.Forest1, 5,
+                    "....................",
+                    "....................",
+                    "....................",
+                    "....................",
+                    "....................",
+                    ".P....C.............",
+                    "####################");
+                driver.Game.gameOption.hintOptions = GameOptions.HintOptions.Off;
+
+                driver.Press(Keys.Right);
+                driver.HoldUntil(Keys.LeftShift, () => level.orbList.Count > 0);
+                driver.FramesUntil(() => level.player.playerExperience.xp > 0);
+                Assert.Equal(1, level.player.playerExperience.enemiesKilled);
+            }
+        }
+    
+        static GameDriver Driver()
+        {
+            GameDriver driver = new GameDriver();
+            driver.Game.gameOption.hintOptions = GameOptions.HintOptions.Off;
+            driver.Game.thisSaveGameData.playerExperience = Experience.LoadBuffedXP(5);
+            return driver;
+        }
+
+        [Fact]
+        public void AKeyOpensItsDoor()
+        {
+            using (GameDriver driver = Driver())
+            {
+                Level level = driver.PlayMap(GameWorlds.Forest1, 5,
+                    "..........#.........",
+                    "..........#.........",
+                    "..........#.........",
+                    "..........D.........",
+                    "..........D.........",
+                    ".P...d....D.........",
+                    "####################");
+
+                Assert.Equal(TileCollision.Impassable, level.tiles[10, 5].Collision);
+                driver.HoldUntil(Keys.Right, () => level.player.Position.X > 11 * Tile.Width);
+                Assert.True(level.player.playerInventory.hasKey('D'));
+            }
+        }
+
+        [Fact]
+        public void AChestGivesItsItemOnce()
+        {
+            using (GameDriver driver = Driver())
+            {
+                Level level = driver.PlayMap(GameWorlds.Forest1, 5,
+                    "....................",
+                    "....................",
+                    "....................",
+                    ".P...g..............",
+                    "####################");
+
+                driver.HoldUntil(Keys.Right, () => !level.chestList[0].isClosed);
+                Assert.True(level.player.playerInventory.Gun);
+            }
+        }
+
+        [Fact]
+        public void ASpinningBladeHurtsThePlayer()
+        {
+            using (GameDriver driver = Driver())
+            {
+                Level level = driver.PlayMap(GameWorlds.Forest1, 5,
+                    "....................",
+                    "....................",
+                    "....................",
+                    "......%.............",
+                    "....................",
+                    ".P..................",
+                    "####################");
+                int full = level.player.hitPoints;
+
+                driver.HoldUntil(Keys.Right, () => level.player.hitPoints < full);
+            }
+        }
+
+        [Theory]
+        [InlineData(13)]
+        [InlineData(23)]
+        [InlineData(33)]
+        [InlineData(44)]
+        public void AKilledBossSavesItsDeathAndLeavesAnExit(int levelIndex)
+        {
+            using (GameDriver driver = Driver())
+            {
+                driver.NewGame("Bob");
+                driver.Game.ChangeLevel(levelIndex);
+                driver.FramesUntil(() => !driver.Game.currentLevel.isLoading);
+                Level level = driver.Game.currentLevel;
+                WeaponData gun = new WeaponData(WeaponTypes.pistol, 30);
+                gun.damage = 10000;
+
+                driver.FramesUntil(() =>
+                {
+                    if (level.boss.hitPoints > 0)
+                        level.spawnBullet(level.boss.BoundingRectangle.Center.ToVector2(), Vector2.UnitX, gun, true, BulletTypes.player);
+                    return level.exitTiles.Count > 0;
+                }, 3000);
+
+                SaveGameData saved = driver.Game.thisSaveGameList.GetSavedGameData(0);
+                Assert.True(saved.SpiderDead || saved.DragonDead || saved.MummyDead || saved.RobotDead);
+            }
+        }
+
+        [Fact]
+        public void ABoughtShieldBlocksAnEnemyShot()
+        {
+            using (GameDriver driver = Driver())
+            {
+                driver.Game.thisSaveGameData.playerExperience = Experience.LoadBuffedXP(30);
+                driver.Game.thisSaveGameData.playerPowers.ActivatePower("Super Shield");
+                Level level = driver.PlayMap(GameWorlds.Forest1, 5,
+                    "....................",
+                    "....................",
+                    "....................",
+                    ".P..................",
+                    "####################");
+                driver.Press(Keys.Q);
+                Assert.Equal(AttackDefendPower.SuperShield, level.player.playerInventory.attackPowerSelected);
+                int full = level.player.hitPoints;
+
+                driver.Hold(Keys.Z);
+                driver.FramesUntil(() => level.playerDefendPower != null);
+                level.spawnBullet(level.player.Position + new Vector2(200, -50), -Vector2.UnitX, WeaponData.GetWeaponDmg(5), false, BulletTypes.enemy);
+                int lowest = full;
+                for (int i = 0; i < 30; i++)
+                {
+                    driver.Frames(1);
+                    lowest = Math.Min(lowest, level.player.hitPoints);
+                }
+                Assert.NotNull(level.playerDefendPower);
+                Assert.Equal(full, lowest);
+            }
+        }
+    }
+}
