@@ -205,13 +205,13 @@ namespace PlatformHack
 
             if (input.IsNewButtonPress(Buttons.LeftTrigger, ControllingPlayer, out playerIndex))
             {
-                ScreenManager.AddScreen(new CharInfoMenu(game), playerIndex);
+                ScreenManager.AddScreen(new PowerSelectScreen(game), playerIndex);
                 base.ExitScreen();
             }
 
             if (input.IsNewButtonPress(Buttons.RightTrigger, ControllingPlayer, out playerIndex))
             {
-                ScreenManager.AddScreen(new PowerSelectScreen(game), playerIndex);
+                ScreenManager.AddScreen(new CharInfoMenu(game), playerIndex);
                 base.ExitScreen();
             }
 
