@@ -481,15 +481,14 @@ namespace PlatformHack
 
                         if (device != null && device.IsConnected)
                         {                            
-                            //save...  make sure we have a level                            
-                            if (currentLevel != null)
+                            //save...  make sure the file was read first                            
+                            if (!GameLoadRequested)
                             {
                                 if (levelIndex > thisSaveGameData.levelUnlocked)
                                 {
                                     thisSaveGameData.levelUnlocked = levelIndex;
                                 }
 
-                                thisSaveGameList.UpdateSavedGameData(SavedGameIndex, thisSaveGameData);
                                 SaveGame.SaveGameToMemory(device, thisSaveGameList);
                             }
                         }
