@@ -12,9 +12,7 @@ namespace PlatformHack.Tests
         static GameDriver StartAtMainMenu()
         {
             GameDriver driver = new GameDriver();
-            driver.Press(Keys.Enter);
-            driver.Press(Keys.Enter);
-            driver.Frames(20);
+            driver.ToMainMenu();
             return driver;
         }
 

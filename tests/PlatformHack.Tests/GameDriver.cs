@@ -71,12 +71,21 @@ namespace PlatformHack.Tests
         }
 
         /// <summary>
+        /// Passes the splash and the title (which reads the save file) to the main menu.
+        /// </summary>
+        public void ToMainMenu()
+        {
+            Press(Keys.Enter);
+            Press(Keys.Enter);
+            Frames(20);
+        }
+
+        /// <summary>
         /// From the title screen: Play Game, the first slot, the name, then on into the level.
         /// </summary>
         public void NewGame(string name)
         {
-            Press(Keys.Enter);
-            Press(Keys.Enter);
+            ToMainMenu();
             Press(Keys.Enter);
             Press(Keys.Enter);
             Type(name);

@@ -14,9 +14,7 @@ namespace PlatformHack.Tests
         static GameDriver StartInLevel(int level, int powerPoints)
         {
             GameDriver driver = new GameDriver();
-            driver.Press(Keys.Enter);
-            driver.Press(Keys.Enter);
-            driver.Frames(20);
+            driver.ToMainMenu();
             Experience xp = new Experience();
             xp.powerPoints = powerPoints;
             driver.Game.thisSaveGameList.UpdateSavedGameData(0, new SaveGameData(level, new Inventory(), xp, new PlayerPowers(), "Ada", false, false, false, false, false));

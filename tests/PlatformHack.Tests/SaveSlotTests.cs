@@ -13,9 +13,7 @@ namespace PlatformHack.Tests
         static GameDriver StartAtSlots(string dataFolder = null)
         {
             GameDriver driver = new GameDriver(dataFolder);
-            driver.Press(Keys.Enter);
-            driver.Press(Keys.Enter);
-            driver.Frames(20);
+            driver.ToMainMenu();
             driver.Press(Keys.Enter);
             driver.Frames(20);
             return driver;
