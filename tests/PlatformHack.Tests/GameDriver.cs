@@ -98,14 +98,22 @@ namespace PlatformHack.Tests
         /// </summary>
         public Level PlayMap(GameWorlds world, int levelIndex, params string[] rows)
         {
-            Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "TestMaps"));
-            File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "TestMaps", "map.txt"), string.Join("\n", rows));
             Game.LoadWorld(world);
             Game.levelIndex = levelIndex;
-            Game.currentLevel = new Level(Game.Services, "TestMaps/map.txt", levelIndex, Game);
+            Game.currentLevel = new Level(Game.Services, WriteMap(rows), levelIndex, Game);
             Game.currentLevel.isLoading = false;
             Game.gameState = GameState.Play;
             return Game.currentLevel;
+        }
+
+        /// <summary>
+        /// Writes a map beside the tests and gives its path as a level loader takes it.
+        /// </summary>
+        public static string WriteMap(params string[] rows)
+        {
+            Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "TestMaps"));
+            File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "TestMaps", "map.txt"), string.Join("\n", rows));
+            return "TestMaps/map.txt";
         }
 
         public void FramesUntil(Func<bool> done, int maxFrames = 600)

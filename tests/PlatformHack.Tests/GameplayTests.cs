@@ -9,30 +9,6 @@ namespace PlatformHack.Tests
     [Collection("Game")]
     public class GameplayTests
     {
-        [Fact]
-        public void AnEnemyKilledWithTheSwordDropsOrbsThatRaiseTheXP()
-        {
-            using (GameDriver driver = new GameDriver())
-            {
-                driver.Game.thisSaveGameData.playerInventory.Sword = true;
-                driver.Game.thisSaveGameData.playerExperience = Experience.LoadBuffedXP(5);
-                Level level = driver.PlayMap(GameWorlds.Forest1, 5,
-                    "....................",
-                    "....................",
-                    "....................",
-                    "....................",
-                    "....................",
-                    ".P....C.............",
-                    "####################");
-                driver.Game.gameOption.hintOptions = GameOptions.HintOptions.Off;
-
-                driver.Press(Keys.Right);
-                driver.HoldUntil(Keys.LeftShift, () => level.orbList.Count > 0);
-                driver.FramesUntil(() => level.player.playerExperience.xp > 0);
-                Assert.Equal(1, level.player.playerExperience.enemiesKilled);
-            }
-        }
-    
         static GameDriver Driver()
         {
             GameDriver driver = new GameDriver();
@@ -41,6 +17,28 @@ namespace PlatformHack.Tests
             return driver;
         }
 
+        [Fact]
+        public void AnEnemyKilledWithTheSwordDropsOrbsThatRaiseTheXP()
+        {
+            using (GameDriver driver = Driver())
+            {
+                driver.Game.thisSaveGameData.playerInventory.Sword = true;
+                Level level = driver.PlayMap(GameWorlds.Forest1, 5,
+                    "....................",
+                    "....................",
+                    "....................",
+                    "....................",
+                    "....................",
+                    ".P....C.............",
+                    "####################");
+
+                driver.Press(Keys.Right);
+                driver.HoldUntil(Keys.LeftShift, () => level.orbList.Count > 0);
+                driver.FramesUntil(() => level.player.playerExperience.xp > 0);
+                Assert.Equal(1, level.player.playerExperience.enemiesKilled);
+            }
+        }
+    
         [Fact]
         public void AKeyOpensItsDoor()
         {
@@ -62,7 +60,7 @@ namespace PlatformHack.Tests
         }
 
         [Fact]
-        public void AChestGivesItsItemOnce()
+        public void AChestGivesItsItem()
         {
             using (GameDriver driver = Driver())
             {

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -132,16 +131,15 @@ namespace PlatformHack.Tests
         }
 
         [Theory]
-        [InlineData("....\n.P.\n####")]
-        [InlineData("....\n....\n####")]
-        public void MapsWithUnequalLinesOrNoStartAreRejected(string map)
+        [InlineData(".P.")]
+        [InlineData("....")]
+        public void MapsWithUnequalLinesOrNoStartAreRejected(string secondLine)
         {
             using (GameDriver driver = new GameDriver())
             {
-                Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "TestMaps"));
-                File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "TestMaps", "bad.txt"), map);
+                string path = GameDriver.WriteMap("....", secondLine, "####");
 
-                Assert.ThrowsAny<Exception>(() => new Level(driver.Game.Services, "TestMaps/bad.txt", 3, driver.Game));
+                Assert.ThrowsAny<Exception>(() => new Level(driver.Game.Services, path, 3, driver.Game));
             }
         }
     }
