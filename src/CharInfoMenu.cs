@@ -142,7 +142,7 @@ namespace PlatformHack
             DrawPrimitives.DrawShadowedString(batch, ScreenManager.HugeSteampunk, game.thisSaveGameData.charName,
                                         new Vector2(location.X + 130, location.Y + 50),
                                         Color.Black, Color.White, new Vector2(0, 0), 1f);
-            DrawPrimitives.DrawShadowedString(batch, ScreenManager.MediumGothic, "Level " + game.thisSaveGameData.playerExperience.level,
+            DrawPrimitives.DrawShadowedString(batch, ScreenManager.MediumGothic, "Level " + game.currentLevel.player.playerExperience.level,
                                         new Vector2(location.X + 130, location.Y + 120),
                                         Color.Black, Color.White, new Vector2(0, 0), 1f);
             batch.Draw(game.TextureLoader.MenuTextures.PlayerPic, new Vector2(location.X + 150, location.Y + 200), Color.White);

@@ -1,7 +1,7 @@
 /*
  * Shows a large message centred on screen for a fixed number of seconds. It grows from nothing to
  * full size during the first half of that time, holds full size for the second half, and then
- * closes itself and returns the game to play. The countdown runs in Draw rather than Update, so
+ * closes itself. The countdown runs in Draw rather than Update, so
  * time passes only while the popup is being drawn. Input is ignored, so the popup closes only when
  * the timer runs out or ExitScreen is called.
  */
@@ -99,17 +99,8 @@ namespace PlatformHack
         }
 
 
-        /// <summary>
-        /// Puts the game back into the Play state before closing; the null check skips that step
-        /// when no game was given.
-        /// </summary>
         public void ExitScreen()
         {
-            if (game != null)
-            {
-                game.gameState = GameState.Play;
-            }
-
             base.ExitScreen();
         }
 

@@ -138,7 +138,7 @@ namespace PlatformHack
             int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / Tile.Height)) - 1;
 
             // For each potentially colliding tile...
-            for (int y = topTile; y < bottomTile; ++y)
+            for (int y = topTile; y <= bottomTile; ++y)
             {
                 for (int x = leftTile; x <= rightTile; ++x)
                 {

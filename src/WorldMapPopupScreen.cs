@@ -382,7 +382,7 @@ namespace PlatformHack
 
                         if (loc.state == 2)
                         {
-                            treasureName = "Treasure Found: " + Chest.GetTreasureName(loc.index);
+                            treasureName = "Treasure Found: " + Chest.GetTreasureName(temp);
                         }
                     }
                     else

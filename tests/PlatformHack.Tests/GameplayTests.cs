@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -77,6 +79,29 @@ namespace PlatformHack.Tests
         }
 
         [Fact]
+        public void AChestPopupClosingUnderTheCompleteScreenLeavesOneScreenAndAddsTheTimeOnce()
+        {
+            using (GameDriver driver = Driver())
+            {
+                driver.NewGame("Bob");
+                Level level = driver.PlayMap(GameWorlds.Forest1, 5,
+                    "....................",
+                    "....................",
+                    "....................",
+                    ".P..g...X...........",
+                    "####################");
+                float before = level.player.playerExperience.timePlayed;
+
+                driver.HoldUntil(Keys.Right, () => driver.Top<GameScreen>() is LevelCompleteScreen);
+                Assert.False(level.chestList[0].isClosed);
+                driver.Frames(180);
+
+                Assert.Single(driver.Game.screenManager.GetScreens().OfType<LevelCompleteScreen>());
+                Assert.Equal(before + level.playedSeconds, level.player.playerExperience.timePlayed);
+            }
+        }
+
+        [Fact]
         public void ASpinningBladeHurtsThePlayer()
         {
             using (GameDriver driver = Driver())
@@ -92,6 +117,28 @@ namespace PlatformHack.Tests
                 int full = level.player.hitPoints;
 
                 driver.HoldUntil(Keys.Right, () => level.player.hitPoints < full);
+            }
+        }
+
+        [Fact]
+        public void AThrownWebBouncesOffTheFloorAndIsThenRemoved()
+        {
+            using (GameDriver driver = Driver())
+            {
+                Level level = driver.PlayMap(GameWorlds.Forest1, 5,
+                    "....................",
+                    "....................",
+                    "....................",
+                    ".P..................",
+                    "####################");
+                List<Thrown> enemyThrown = (List<Thrown>)typeof(Level).GetField("enemyThrown", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(level);
+                level.spawnBossWeb(new Vector2(15 * Tile.Width, 2 * Tile.Height), Vector2.UnitY, 1);
+                Thrown web = enemyThrown[0];
+
+                driver.FramesUntil(() => web.bounceCount == 0, 120);
+                Assert.True(web.vel.Y < 0);
+                Assert.True(web.BoundingRectangle.Top < 4 * Tile.Height);
+                driver.FramesUntil(() => !enemyThrown.Contains(web), 120);
             }
         }
 
