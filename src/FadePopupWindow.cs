@@ -99,11 +99,6 @@ namespace PlatformHack
         }
 
 
-        public void ExitScreen()
-        {
-            base.ExitScreen();
-        }
-
         public override void Draw(GameTime gameTime)
         {
             displayTimer -= gameTime.ElapsedGameTime;
