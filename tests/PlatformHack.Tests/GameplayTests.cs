@@ -160,8 +160,12 @@ namespace PlatformHack.Tests
 
                 driver.FramesUntil(() =>
                 {
+                    Rectangle bounds = level.boss.BoundingRectangle;
                     if (level.boss.hitPoints > 0)
-                        level.spawnBullet(level.boss.BoundingRectangle.Center.ToVector2(), Vector2.UnitX, gun, true, BulletTypes.player);
+                    {
+                        level.spawnBullet(new Vector2(bounds.Left - 20, bounds.Center.Y), Vector2.UnitX, gun, true, BulletTypes.player);
+                        level.spawnBullet(new Vector2(bounds.Right + 20, bounds.Center.Y), -Vector2.UnitX, gun, true, BulletTypes.player);
+                    }
                     return level.exitTiles.Count > 0;
                 }, 3000);
 
