@@ -204,11 +204,11 @@ namespace PlatformHack
 
             if (flip)
             {
-                return CollisionRecList[FrameIndex];
+                return CollisionRecListFlip[FrameIndex];
             }
             else
             {
-                return CollisionRecListFlip[FrameIndex];
+                return CollisionRecList[FrameIndex];
             }
 
         }

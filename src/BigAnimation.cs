@@ -21,7 +21,7 @@ namespace PlatformHack
         public float FrameTime { get { return frameTime; } set { frameTime = value; } }
         public bool IsLooping { get { return isLooping; } }
         public int FrameCount { get { return textures.Count; } }
-        public int FrameWidth { get { return textures[0].Height; } }
+        public int FrameWidth { get { return textures[0].Width; } }
         public int FrameHeight { get { return textures[0].Height; } }
 
         public BigAnimation(List<Texture2D> textures, float frameTime, bool isLooping, bool hasCollision)
@@ -80,7 +80,7 @@ namespace PlatformHack
 
         void setBlankColorArray()
         {
-            blankColorArray = new Color[textures[0].Height * textures[0].Height];
+            blankColorArray = new Color[textures[0].Width * textures[0].Height];
         }
 
         void setColorArrays()
@@ -93,18 +93,20 @@ namespace PlatformHack
             for (int j = 0; j < FrameCount; j++)
             {
                 tempArray = setColorData(j, false);
-                CollisionRecList.Add(Collision.getBoundingRectangleFromColorArray(tempArray, textures[j].Height, textures[j].Height));
+                tempFlip = setColorData(j, true);
+                CollisionRecList.Add(Collision.getBoundingRectangleFromColorArray(tempArray, textures[j].Width, textures[j].Height));
+                CollisionRecListFlip.Add(Collision.getBoundingRectangleFromColorArray(tempFlip, textures[j].Width, textures[j].Height));
 
                 colorArrayList.Add(tempArray);
-                
+                colorArrayListFlip.Add(tempFlip);
             }
         }
 
         Color[] setColorData(int FrameIndex, bool flip)
         {
-            Color[] array = new Color[textures[FrameIndex].Height * textures[FrameIndex].Height];
+            Color[] array = new Color[textures[FrameIndex].Width * textures[FrameIndex].Height];
             textures[FrameIndex].GetData<Color>(0, null, array, 0, array.Length);
-            if (flip) { }
+            if (flip) { array = flipColorArray(array, textures[FrameIndex].Width, textures[FrameIndex].Height); }
             return array;
         }
 
@@ -120,11 +122,11 @@ namespace PlatformHack
                 {
                     for (int j = 0; j < width; j++)
                     {
-                        currentRow[j] = array[height * i + j];
+                        currentRow[j] = array[width * i + j];
                     }
                     for (int j = width; j > 0; j--)
                     {
-                        resultArray[height * i + (width - j)] = currentRow[j - 1];
+                        resultArray[width * i + (width - j)] = currentRow[j - 1];
                     }
                 }
                 return resultArray;

@@ -51,22 +51,22 @@ namespace PlatformHack
             if (beam.A.X <= beam.B.X)
             {
                 left = Math.Max(rec.Left, (int)beam.A.X);
-                right = Math.Min(rec.Right, (int)beam.B.X);
+                right = Math.Min(rec.Right - 1, (int)beam.B.X);
             }
             else 
             { 
                 left = Math.Max(rec.Left, (int)beam.B.X);
-                right = Math.Min(rec.Right, (int)beam.A.X);            
+                right = Math.Min(rec.Right - 1, (int)beam.A.X);            
             }
             if (beam.A.Y <= beam.B.Y)
             {
                 top = Math.Max(rec.Top, (int)beam.A.Y);
-                bottom = Math.Min(rec.Bottom, (int)beam.B.Y);
+                bottom = Math.Min(rec.Bottom - 1, (int)beam.B.Y);
             }
             else
             {
                 top = Math.Max(rec.Top, (int)beam.B.Y);
-                bottom = Math.Min(rec.Bottom, (int)beam.A.Y);
+                bottom = Math.Min(rec.Bottom - 1, (int)beam.A.Y);
             }
             // For each pixel in the intersecting rectangle...
             for (int y = top; y <= bottom; y++)
@@ -347,7 +347,7 @@ namespace PlatformHack
             vecLOS = vec2 - vec1;
             vecLOS.Normalize();
             Vector2 pos = vec1;
-            while (incrementVector(ref pos, vecLOS, vec2, 24))
+            while (vec1 != vec2 && incrementVector(ref pos, vecLOS, vec2, 24))
             {
                 int left = (int)Math.Floor((float)pos.X / 64f);
                 int right = (int)Math.Ceiling((float)pos.X / 64f) - 1;
@@ -523,14 +523,14 @@ namespace PlatformHack
                     if (collision == TileCollision.Impassable || isOnGround == true)
                     {
                         Position = new Vector2(Position.X, Position.Y + depth.Y);
-                        bounds = new Rectangle(BoundingRectangle.X, (int)Math.Round(BoundingRectangle.Y + depth.Y),BoundingRectangle.Width, BoundingRectangle.Height);
+                        bounds = new Rectangle(bounds.X, (int)Math.Round(bounds.Y + depth.Y), bounds.Width, bounds.Height);
                     }
                 }
                 else if (collision == TileCollision.Impassable)
                 {
                     // Resolve the collision along the X axis.
                     Position = new Vector2(Position.X + depth.X, Position.Y);
-                    bounds = new Rectangle((int)Math.Round(BoundingRectangle.X + depth.X), BoundingRectangle.Y, BoundingRectangle.Width, BoundingRectangle.Height);
+                    bounds = new Rectangle((int)Math.Round(bounds.X + depth.X), bounds.Y, bounds.Width, bounds.Height);
                 }
             }
             return bounds;
@@ -725,7 +725,7 @@ namespace PlatformHack
             bool isDone = false;
             Vector2 pos = point1;
 
-            if (dir.X != 0 && dir.Y != 0 && !float.IsNaN(dir.X) && !float.IsNaN(dir.Y))
+            if ((dir.X != 0 || dir.Y != 0) && !float.IsNaN(dir.X) && !float.IsNaN(dir.Y))
             {
 
                 while (!isDone)
@@ -774,8 +774,8 @@ namespace PlatformHack
         /// </summary>
         public static Vector2 getTileCoord(Vector2 point, Level lev)
         {
-            int diffX = (int)Math.Round((point.X / 64));
-            int diffY = (int)Math.Round((point.Y / 48));
+            int diffX = (int)Math.Floor((point.X / 64));
+            int diffY = (int)Math.Floor((point.Y / 48));
             return new Vector2(diffX, diffY); ;
         }
         /// <summary>

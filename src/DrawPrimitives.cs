@@ -199,10 +199,16 @@ namespace PlatformHack
             }
         }
 
+        static Texture2D circlePixel;
+
         public static void drawCircle2(Vector2 origin, float radius, Color col, SpriteBatch spriteBatch)
         {
-            Texture2D whitePixel = new Texture2D(spriteBatch.GraphicsDevice, 1, 1);
-            whitePixel.SetData(new[] { new Color(col.ToVector3()) });
+            if (circlePixel == null || circlePixel.IsDisposed)
+            {
+                circlePixel = new Texture2D(spriteBatch.GraphicsDevice, 1, 1);
+                circlePixel.SetData(new[] { Color.White });
+            }
+            Texture2D whitePixel = circlePixel;
             Vector2 loc;
             float rot = 0;
 
@@ -221,11 +227,11 @@ namespace PlatformHack
 
             Vector2 vec1 = startPos - origin;
             vec1.Normalize();
-            float theta1 = (float)(Math.Atan2(vec1.Y, vec1.X));
+            float theta1 = (float)(Math.Atan2(-vec1.Y, vec1.X));
 
             Vector2 vec2 = endPos - origin;
             vec2.Normalize();
-            float theta2 = (float)(Math.Atan2(vec2.Y, vec2.X));
+            float theta2 = (float)(Math.Atan2(-vec2.Y, vec2.X));
 
             if (theta1 > theta2)
             {
@@ -285,7 +291,7 @@ namespace PlatformHack
             WordWrapper.WrapWord(builder, wrapped, font, rect, 1.0f);
 
 
-            spriteBatch.DrawString(font, wrapped.ToString(), position, Color.Black);
+            spriteBatch.DrawString(font, wrapped.ToString(), position, color);
 
         }
 

@@ -52,6 +52,8 @@ namespace PlatformHack
             int x = (int)Math.Round(vec.X, 0);
             int y = (int)Math.Round(vec.Y, 0);
             int z = gcd(x, y);
+            if (z == 0)
+                return Vector2.Zero;
             return new Vector2(x / z, y / z);
         }
 

@@ -401,8 +401,8 @@ namespace PlatformHack
                 {
                     m.cells[i].fov = false;
                 }
-                // Mark capacity grows with map size: a 70-cell map allows 10 end slots.
-                int maxObstacles = m.nbcells / 7;
+                // A sweep adds at most one mark per cell, so a slot per cell is always enough.
+                int maxObstacles = m.nbcells;
                 // The viewer's own cell is always visible, even if it is a wall.
                 m.cells[playerX + playerY * m.width].fov = true;
                 // Each call only sets flags, so a cell seen from any quadrant stays seen.

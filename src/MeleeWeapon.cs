@@ -166,7 +166,7 @@ namespace PlatformHack
                 // Converts the frame-local rectangle to world space. With Position (100, 200),
                 // origin (32, 32) and a frame rectangle at (10, 5) sized 20×30, the result is (78,
                 // 173, 20, 30).
-                Rectangle rec = sprite.getCollisionRectangle(sprite.FrameIndex, left);
+                Rectangle rec = sprite.getCollisionRectangle(sprite.FrameIndex, !left);
 
                 return new Rectangle((int)Position.X + rec.X - (int)sprite.Origin.X, (int)Position.Y + rec.Y - (int)sprite.Origin.Y, rec.Width, rec.Height);
             }

@@ -36,7 +36,7 @@ namespace PlatformHack
             float distanceSquared = direction.LengthSquared();
 
             if (distanceSquared <= 0)
-                return false;
+                return true;
             else
                 return ((distanceSquared < (Radius * Radius))) ;
 

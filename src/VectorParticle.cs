@@ -79,6 +79,7 @@ namespace PlatformHack
             float rotationSpeed, ParticleType thisType, Dictionary<string, Curve> curveDictionary)
         {
             Position = position;
+            Velocity = Vector2.Zero;
             VelocityList = velocityList;
             AccelerationList = accelerationList;
             Lifetime = lifetime;

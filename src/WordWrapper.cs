@@ -24,7 +24,8 @@ public static class WordWrapper
     public static void WrapWord(StringBuilder original, StringBuilder target, SpriteFont font, Rectangle bounds, float scale)
     {
 
-        int index = 0;
+        // Where in target the last space of the current line stands; -1 while the line has none.
+        int index = -1;
         float length = 0;
         float space = 0;
         float width = 0;
@@ -41,6 +42,7 @@ public static class WordWrapper
             {
                 space = 0;
                 length = 0;
+                index = -1;
             }
             else if (length > bounds.Width)
             {
@@ -49,11 +51,22 @@ public static class WordWrapper
                     target.Append(NewLine);
                     length = 0;
                     space = 0;
+                    index = -1;
                     continue;
                 }
-                target.Insert(index, NewLine);
-                target.Remove(index + NewLine.Length, 1);
-                length = space;
+                if (index < 0)
+                {
+                    // A word wider than the line breaks where it reaches the edge.
+                    target.Append(NewLine);
+                    length = width;
+                }
+                else
+                {
+                    target.Insert(index, NewLine);
+                    target.Remove(index + NewLine.Length, 1);
+                    length = space;
+                    index = -1;
+                }
                 space = 0;
             }
             else if (Char.IsWhiteSpace(character))
