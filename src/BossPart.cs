@@ -236,7 +236,7 @@ namespace PlatformHack
             int width = idleAnimation.FrameWidth;
             int left = (idleAnimation.FrameWidth - width);
 
-            int height = idleAnimation.FrameWidth;
+            int height = idleAnimation.FrameHeight;
             int top = (idleAnimation.FrameHeight - height);
 
             localBounds = new Rectangle(left,top,width,height);
@@ -264,7 +264,7 @@ namespace PlatformHack
             int width = idleAnimation.FrameWidth;
             int left = (idleAnimation.FrameWidth - width);
 
-            int height = idleAnimation.FrameWidth;
+            int height = idleAnimation.FrameHeight;
             int top = (idleAnimation.FrameHeight - height);
 
             localBounds = new Rectangle(left, top, width, height);
@@ -452,7 +452,7 @@ namespace PlatformHack
             if (HitTimer <= TimeSpan.Zero)
             {
                 // Check if has attack animation
-                if (attackAnimation != null)
+                if (special1Animation != null)
                     sprite.PlayAnimation(special1Animation);
                 else
                 {

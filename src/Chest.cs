@@ -27,15 +27,15 @@ namespace PlatformHack
         private Vector2 origin;
 
         /// <summary>
-        /// Built from the rounded position and the closed texture's size, whichever texture is
-        /// currently showing.
+        /// Centred on position like the drawn chest, with the closed texture's size, whichever
+        /// texture is currently showing.
         /// </summary>
         public Rectangle BoundingRectangle
         {
             get
             {
-                int left = (int)Math.Round(position.X);
-                int top = (int)Math.Round(position.Y);
+                int left = (int)Math.Round(position.X - origin.X);
+                int top = (int)Math.Round(position.Y - origin.Y);
 
                 return new Rectangle(left, top, closedTexture.Width, closedTexture.Height);
             }

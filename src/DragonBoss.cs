@@ -260,7 +260,7 @@ namespace PlatformHack
                 {
                     level.game.gameAudio.playSound("DragonHit");
                     this.hitPoints -= dmg;
-                    if (this.hitPoints <= 0)
+                    if (this.hitPoints <= 0 && BossMode != Mode.Dying && BossMode != Mode.Dead)
                     {
                         Die();
                     }

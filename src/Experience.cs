@@ -182,13 +182,13 @@ namespace PlatformHack
         public string getTimePlayedLong()
         {
             TimeSpan t = TimeSpan.FromSeconds(timePlayed);
-            return string.Format("{0} Hours, {1} Minutes, {2} Seconds", t.Hours.ToString(), t.Minutes.ToString(), t.Seconds.ToString());
+            return string.Format("{0} Hours, {1} Minutes, {2} Seconds", ((int)t.TotalHours).ToString(), t.Minutes.ToString(), t.Seconds.ToString());
         }
 
         public string getTimePlayedShort()
         {
             TimeSpan t = TimeSpan.FromSeconds(timePlayed);
-            return string.Format("{0}:{1}:{2}", t.Hours.ToString(), t.Minutes.ToString(), t.Seconds.ToString());
+            return string.Format("{0}:{1}:{2}", ((int)t.TotalHours).ToString(), t.Minutes.ToString(), t.Seconds.ToString());
         }
     }
 }

@@ -88,8 +88,8 @@ namespace PlatformHack
                             velocity.Y = MathHelper.Lerp(velocity.Y, -direction.Y, .5f);
                             Vector2 newPosition = position + velocity * (enemyData.moveSpeed) * (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-                            int left = (int)Math.Round(Position.X - sprite.Origin.X) + localBounds.X;
-                            int top = (int)Math.Round(Position.Y - sprite.Origin.Y) + localBounds.Y;
+                            int left = (int)Math.Round(newPosition.X - sprite.Origin.X) + localBounds.X;
+                            int top = (int)Math.Round(newPosition.Y - sprite.Origin.Y) + localBounds.Y;
                             int width = localBounds.Width;
                             int height = localBounds.Height;
                             Rectangle ViewBox = new Rectangle(left, top, width, height);

@@ -44,7 +44,7 @@ namespace PlatformHack
         }
         /// <summary>
         /// Default layout, set by the constructor. Every action that getInput polls gets a key and
-        /// a button here.
+        /// a button here, except Use, which only the second layout binds.
         /// </summary>
         public void MapButtons1()
         {
@@ -113,6 +113,10 @@ namespace PlatformHack
             updateButton(DodgeButton, GT);
             updateButton(MapButton, GT);
             updateButton(PowerButton, GT);
+            if (UseButton != null)
+            {
+                updateButton(UseButton, GT);
+            }
         }
         public void updateButton(ButtonMap butt, GameTime GT)
         {

@@ -141,7 +141,7 @@ namespace PlatformHack
 
                 currentAngle2 += currentVel * (float)(0.1f);
 
-                curveStruct = addCurvePosition(curveStruct, time, origin, ropeLen, currentAngle2);
+                curveStruct = addCurvePosition(curveStruct, time + 0.1f, origin, ropeLen, currentAngle2);
             }
 
             return curveStruct;
@@ -151,7 +151,7 @@ namespace PlatformHack
         {
             float vec = (float)Math.Sqrt(initVelocity.X * initVelocity.X + initVelocity.Y * initVelocity.Y);
 
-            float cosSide = Math.Abs((((length * length) + (length * length)) - (vec * vec)) / (2f * (length * length)));
+            float cosSide = (((length * length) + (length * length)) - (vec * vec)) / (2f * (length * length));
             float cosAngle = (float)Math.Acos(cosSide);
             if (float.IsNaN(cosAngle))
                 cosAngle = 0;

@@ -839,17 +839,17 @@ namespace PlatformHack
                     {
                         if (isKissEnding)
                         {
-                            // One heart is spawned per frame at half the view size, and one
-                            // firework at a random point with x from 0 to 1199 and y from 0 to
-                            // 699.
-                            Particles.spawnHeart(new Vector2(this.viewWidth / 2, this.viewHeight / 2));
-                            Particles.spawnFireworks(new Vector2(r.Next(0,1200), r.Next(0,700)));
+                            // One heart is spawned per frame at the centre of the view, and one
+                            // firework at a random point of the view, x from 0 to 1199 and y from
+                            // 0 to 699 past the camera.
+                            Particles.spawnHeart(new Vector2(cameraPosition + this.viewWidth / 2, cameraPositionYAxis + this.viewHeight / 2));
+                            Particles.spawnFireworks(new Vector2(cameraPosition + r.Next(0,1200), cameraPositionYAxis + r.Next(0,700)));
 
                         }
                         else
                         {
-                            Particles.spawnSword(new Vector2(this.viewWidth / 2, this.viewHeight / 2));
-                            Particles.spawnSkulls(new Vector2(r.Next(0, 1200), r.Next(0, 700)));
+                            Particles.spawnSword(new Vector2(cameraPosition + this.viewWidth / 2, cameraPositionYAxis + this.viewHeight / 2));
+                            Particles.spawnSkulls(new Vector2(cameraPosition + r.Next(0, 1200), cameraPositionYAxis + r.Next(0, 700)));
                         }
                         // Only particles move during the ending; the player, enemies and
                         // projectiles stay frozen.
@@ -1006,6 +1006,7 @@ namespace PlatformHack
                         if (playerDefendPower.BoundingCircle.Intersects(enemyBullets[i].BoundingRectangle))
                         {
                             DespawnBullet(enemyBullets[i], false);
+                            i--;
                         }
                     }
                 }
@@ -1017,6 +1018,7 @@ namespace PlatformHack
                         if (playerDefendPower.BoundingCircle.Intersects(enemyThrown[i].BoundingRectangle))
                         {
                             DespawnThrown(enemyThrown[i], false);
+                            i--;
                         }
                     }
                 }
@@ -1165,6 +1167,8 @@ namespace PlatformHack
                             {
                                 e.Hit(gameTime, player.flip, t.wepData.damage);
                                 DespawnThrown(t, true);
+                                --i;
+                                break;
                             }
                         }
                     }
@@ -1238,9 +1242,14 @@ namespace PlatformHack
                             }
                         }
                     }
+                    // a bullet an enemy consumed goes no further
+                    if (!playerBullets.Contains(b))
+                        continue;
                     // check bullets for boss
                     if (boss != null)
                         boss.checkBulletAttack(b);
+                    if (!playerBullets.Contains(b))
+                        continue;
 
                     // check hits on nests
                     for (int j = 0; j < nestList.Count; j++)
@@ -1251,6 +1260,7 @@ namespace PlatformHack
                             {
                                 nestList[j].Hit(b.wepData.damage);
                                 DespawnBullet(b, true);
+                                break;
                             }
                         }
                     }
@@ -1261,8 +1271,7 @@ namespace PlatformHack
                 }
             }
 
-            // The break after a player hit ends this pass, so at most one enemy bullet can hurt
-            // the player per frame.
+            // A bullet that hits the player is consumed; the rest still move on this frame.
             for (int i = enemyBullets.Count - 1; i >= 0; --i)
             {
                 Bullet b = enemyBullets[i];
@@ -1273,7 +1282,7 @@ namespace PlatformHack
                     {
                         player.Hit(gameTime, b.wepData.damage, true);
                         DespawnBullet(b, false);
-                        break;
+                        continue;
                     }
                 }
                 else

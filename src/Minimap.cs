@@ -403,8 +403,12 @@ namespace PlatformHack
             {
                 if (fow.updateMazeFog((lev.player.BoundingRectangle.Y / 48), (lev.player.BoundingRectangle.X / 64)))
                 {
+                    if (FOWTexture != null)
+                        FOWTexture.Dispose();
                     FOWTexture = GetTextureFromColorArray(spriteBatch, getFOWColorArray());
                 }
+                if (PlayerLocTexture != null)
+                    PlayerLocTexture.Dispose();
                 PlayerLocTexture = GetTextureFromColorArray(spriteBatch, getPlayerLocColorArray());
                 prevTile = nextTile;
             }

@@ -204,10 +204,13 @@ namespace PlatformHack
             }
 
             // Caps the count at ten and multiplies each orb's value by count / 10 in integer
-            // division, e.g. 25 orbs of 1 become 10 orbs of 2.
+            // division; the first orb also carries what the division leaves, e.g. 25 orbs of 1
+            // become one orb of 7 and nine of 2.
+            int remainder = 0;
             if (num > 10)
             {
                 int num2 = num / 10;
+                remainder = (num % 10) * xpTemp;
                 xpTemp = xpTemp * num2;
                 num = 10;
             }
@@ -215,7 +218,7 @@ namespace PlatformHack
             for (int i = 0; i < num; i++)
             {
 
-                orbs.Add(new Orb(lev, OrbTypes.XP, position, getScatterVelocity(position, lev.r), xpTemp));
+                orbs.Add(new Orb(lev, OrbTypes.XP, position, getScatterVelocity(position, lev.r), i == 0 ? xpTemp + remainder : xpTemp));
 
             }
             return orbs;

@@ -190,6 +190,7 @@ namespace PlatformHack
             try
             {
                 StreamReader test = new StreamReader(TitleContainer.OpenStream(levelPath));
+                test.Close();
                 result = true;
             }
             catch 

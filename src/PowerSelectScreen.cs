@@ -199,7 +199,7 @@ namespace PlatformHack
         private bool checkEnabled(int powerID)
         {
             // automatically enable the base power
-            if (powerID == 7)
+            if (powerID == 1)
             {
                 return true;
             }

@@ -219,7 +219,7 @@ namespace PlatformHack
                 VulTimer = TimeSpan.FromSeconds(VulTime);
                 level.game.gameAudio.playSound("BigRobotHit");
                 hitPoints -= dmg;
-                if (hitPoints <= 0)
+                if (hitPoints <= 0 && BossMode != Mode.Dying && BossMode != Mode.Dead)
                 {
                     Die();
                 }

@@ -20,21 +20,21 @@ namespace PlatformHack
 
                 result.AsyncWaitHandle.WaitOne();
 
-                StorageContainer container = device.EndOpenContainer(result);
-                result.AsyncWaitHandle.Close();
+                using (StorageContainer container = device.EndOpenContainer(result))
+                {
+                    result.AsyncWaitHandle.Close();
 
-                string filename = "PlatformHack.sav";
+                    string filename = "PlatformHack.sav";
 
-                if (container.FileExists(filename))
-                    container.DeleteFile(filename);
+                    if (container.FileExists(filename))
+                        container.DeleteFile(filename);
 
-                Stream stream = container.CreateFile(filename);
-
-                XmlSerializer serializer = new XmlSerializer(typeof(SaveGameList));
-                serializer.Serialize(stream, data);
-
-                stream.Close();
-                container.Dispose();
+                    using (Stream stream = container.CreateFile(filename))
+                    {
+                        XmlSerializer serializer = new XmlSerializer(typeof(SaveGameList));
+                        serializer.Serialize(stream, data);
+                    }
+                }
             }
             catch (Exception)
             {
@@ -54,21 +54,21 @@ namespace PlatformHack
 
                 result.AsyncWaitHandle.WaitOne();
 
-                StorageContainer container = device.EndOpenContainer(result);
-                result.AsyncWaitHandle.Close();
+                using (StorageContainer container = device.EndOpenContainer(result))
+                {
+                    result.AsyncWaitHandle.Close();
 
-                string filename = "PlatformHack.sav";
+                    string filename = "PlatformHack.sav";
 
-                if (container.FileExists(filename))
-                    container.DeleteFile(filename);
+                    if (container.FileExists(filename))
+                        container.DeleteFile(filename);
 
-                Stream stream = container.CreateFile(filename);
-
-                XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
-                serializer.Serialize(stream, data);
-
-                stream.Close();
-                container.Dispose();
+                    using (Stream stream = container.CreateFile(filename))
+                    {
+                        XmlSerializer serializer = new XmlSerializer(typeof(SaveGameData));
+                        serializer.Serialize(stream, data);
+                    }
+                }
             }
             catch (Exception)
             {
@@ -90,24 +90,23 @@ namespace PlatformHack
 
                 result.AsyncWaitHandle.WaitOne();
 
-                StorageContainer container = device.EndOpenContainer(result);
-                result.AsyncWaitHandle.Close();
-
-                string filename = "PlatformHack.sav";
-
-                if (!container.FileExists(filename))
+                using (StorageContainer container = device.EndOpenContainer(result))
                 {
-                    container.Dispose();
-                    return new SaveGameList(true);
+                    result.AsyncWaitHandle.Close();
+
+                    string filename = "PlatformHack.sav";
+
+                    if (!container.FileExists(filename))
+                    {
+                        return new SaveGameList(true);
+                    }
+
+                    using (Stream stream = container.OpenFile(filename, FileMode.Open))
+                    {
+                        XmlSerializer serializer = new XmlSerializer(typeof(SaveGameList));
+                        copy = (SaveGameList)serializer.Deserialize(stream);
+                    }
                 }
-
-                Stream stream = container.OpenFile(filename, FileMode.Open);
-
-                XmlSerializer serializer = new XmlSerializer(typeof(SaveGameList));
-                copy = (SaveGameList)serializer.Deserialize(stream);
-
-                stream.Close();
-                container.Dispose();
             }
             catch (Exception)
             {

@@ -312,9 +312,9 @@ namespace PlatformHack
 
                 hitPoints -= dmg;
 
-                // Die is called when hit points reach zero or below; hitPoints itself can go
-                // negative.
-                if (hitPoints <= 0)
+                // Die is called when hit points reach zero or below, once; hitPoints itself can
+                // go negative.
+                if (hitPoints <= 0 && BossMode != Mode.Dying && BossMode != Mode.Dead)
                 {
                     Die();
                 }

@@ -15,9 +15,8 @@ namespace PlatformHack
 
         public WorldMapScreen(PlatformerGame game) : base("World Map", game)
         {
-            curSelectedLevel = game.thisSaveGameData.levelUnlocked;// cant pick a level that isnt unlocked
-            curSelectedLevel = 15;//For debug purposes (fpr when we dont have save game manager)
-            maxLevel = 24;// for sneak debug purposes
+            maxLevel = game.thisSaveGameData.levelUnlocked;// cant pick a level that isnt unlocked
+            curSelectedLevel = 0;// the first level is always unlocked
 
             LoadLevelLocations();
             LoadPathLocations();    
@@ -162,7 +161,7 @@ namespace PlatformHack
 
             if (input.IsMenuRight(ControllingPlayer))
             {//if the next level isnt locked, then you can go there
-                if (LevelLocations[curSelectedLevel +1].index <= maxLevel)
+                if (curSelectedLevel + 1 < LevelLocations.Count && LevelLocations[curSelectedLevel +1].index <= maxLevel)
                 {
                     curSelectedLevel++;
                     UpdateLevelLoc();

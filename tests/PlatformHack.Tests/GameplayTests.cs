@@ -38,6 +38,11 @@ namespace PlatformHack.Tests
                 driver.HoldUntil(Keys.LeftShift, () => level.orbList.Count > 0);
                 driver.FramesUntil(() => level.player.playerExperience.xp > 0);
                 Assert.Equal(1, level.player.playerExperience.enemiesKilled);
+
+                // fifteen orbs' worth arrives as ten orbs that carry all of it
+                List<Orb> orbs = Orb.SpawnRandomOrbs(Vector2.Zero, 15, level);
+                Assert.Equal(10, orbs.Count);
+                Assert.Equal(15 * Experience.getEnemyXP(GameWorlds.Forest1, level.player.playerExperience.level), orbs.Sum(o => o.xp));
             }
         }
     
@@ -70,11 +75,13 @@ namespace PlatformHack.Tests
                     "....................",
                     "....................",
                     "....................",
-                    ".P...g..............",
+                    ".....g...P..........",
                     "####################");
 
-                driver.HoldUntil(Keys.Right, () => !level.chestList[0].isClosed);
+                driver.HoldUntil(Keys.Left, () => !level.chestList[0].isClosed);
                 Assert.True(level.player.playerInventory.Gun);
+                // the chest is drawn centred on its cell, and opens only when the player reaches it
+                Assert.True(level.player.BoundingRectangle.Intersects(level.GetBounds(5, 3)));
             }
         }
 
@@ -161,7 +168,7 @@ namespace PlatformHack.Tests
                 driver.FramesUntil(() =>
                 {
                     Rectangle bounds = level.boss.BoundingRectangle;
-                    if (level.boss.hitPoints > 0)
+                    if (level.boss.BossMode != Boss.Mode.Dead)
                     {
                         level.spawnBullet(new Vector2(bounds.Left - 20, bounds.Center.Y), Vector2.UnitX, gun, true, BulletTypes.player);
                         level.spawnBullet(new Vector2(bounds.Right + 20, bounds.Center.Y), -Vector2.UnitX, gun, true, BulletTypes.player);
@@ -171,6 +178,20 @@ namespace PlatformHack.Tests
 
                 SaveGameData saved = driver.Game.thisSaveGameList.GetSavedGameData(0);
                 Assert.True(saved.SpiderDead || saved.DragonDead || saved.MummyDead || saved.RobotDead);
+            }
+        }
+
+        [Fact]
+        public void TheSecondLayoutsUseKeyRegistersInPlay()
+        {
+            using (GameDriver driver = Driver())
+            {
+                driver.PlayMap(GameWorlds.Forest1, 5, "....", ".P..", "####");
+                driver.Game.gameInput.MapButtons2();
+
+                driver.Hold(Keys.U);
+                driver.Frames(2);
+                Assert.True(driver.Game.gameInput.UseButton.isPressed);
             }
         }
 

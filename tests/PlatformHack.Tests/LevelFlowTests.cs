@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -127,6 +129,28 @@ namespace PlatformHack.Tests
                 driver.Press(Keys.Enter);
                 driver.FramesUntil(() => driver.Top<GameScreen>() is CreditsMenuScreen);
                 Assert.Equal(GameState.GameOver, driver.Game.gameState);
+            }
+        }
+
+        [Fact]
+        public void TheEndingsHeartsRiseWhereTheCameraLooks()
+        {
+            using (GameDriver driver = new GameDriver())
+            {
+                driver.Game.gameOption.hintOptions = GameOptions.HintOptions.Off;
+                Level level = driver.PlayMap(GameWorlds.Wasteland, 46,
+                    "............................................................",
+                    "............................................................",
+                    "..................................................P.........",
+                    "############################################################");
+                driver.Frames(30);
+                level.EndGameKissHer();
+                driver.Frames(3);
+
+                VectorParticleSystem hearts = (VectorParticleSystem)typeof(GameParticleSystem).GetField("heart", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(level.Particles);
+                VectorParticle[] shown = hearts.particles.Where(p => p.Active).ToArray();
+                Assert.NotEmpty(shown);
+                Assert.All(shown, p => Assert.InRange(p.Position.X, level.player.Position.X - 1280, level.player.Position.X + 1280));
             }
         }
 

@@ -1,3 +1,4 @@
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -99,6 +100,12 @@ namespace PlatformHack.Tests
                 Assert.IsType<PowerSelectScreen>(driver.Top<GameScreen>());
                 Assert.False(Player(driver).playerPowers.spreadBeam);
                 Assert.Equal(1, Player(driver).playerExperience.powerPoints);
+
+                // Fast Gun, left of Spread Beam, needs the Power Sword below it
+                driver.Press(Keys.Left);
+                driver.Press(Keys.Enter);
+                Assert.IsType<PowerSelectScreen>(driver.Top<GameScreen>());
+                Assert.False(Player(driver).playerPowers.fastGun);
             }
         }
 
@@ -121,6 +128,24 @@ namespace PlatformHack.Tests
                 Assert.IsType<WorldMapPopupScreen>(driver.Top<GameScreen>());
                 driver.Press(Keys.LeftAlt);
                 Assert.IsType<CharInfoMenu>(driver.Top<GameScreen>());
+            }
+        }
+
+        [Fact]
+        public void TheTestWorldMapStopsAtTheSavedUnlockedLevel()
+        {
+            using (GameDriver driver = new GameDriver())
+            {
+                driver.ToMainMenu();
+                driver.Game.thisSaveGameData.levelUnlocked = 6;
+                driver.Game.screenManager.AddScreen(new WorldMapScreen(driver.Game), PlayerIndex.One);
+                driver.Frames(2);
+
+                // Village, Forest I, Forest II (level 6), then level 7 is locked
+                for (int i = 0; i < 4; i++)
+                    driver.Press(Keys.Right);
+                driver.Press(Keys.Enter);
+                Assert.Equal(6, driver.Game.levelIndex);
             }
         }
 

@@ -34,6 +34,12 @@ namespace PlatformHack.Tests
                 Assert.True(read.BanditDead);
                 Assert.Equal(2, read.playerExperience.level);
                 Assert.Equal("", SaveGame.LoadGameFromMemory(device).GetSavedGameData(0).charName);
+
+                // a corrupt save reads as five empty slots and leaves the file closed
+                string file = Path.Combine(folder, "PlatformHack", "PlatformHack", "PlatformHack.sav");
+                File.WriteAllText(file, "not a save");
+                Assert.Equal("", SaveGame.LoadGameFromMemory(device).GetSavedGameData(2).charName);
+                Assert.DoesNotContain(Directory.GetFiles("/proc/self/fd"), fd => new FileInfo(fd).LinkTarget == file);
             }
             finally
             {
