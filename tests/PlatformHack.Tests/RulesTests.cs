@@ -25,7 +25,8 @@ namespace PlatformHack.Tests
 
                 StorageDevice device = StorageDevice.EndShowSelector(StorageDevice.BeginShowSelector(PlayerIndex.One, null, null));
                 Assert.True(SaveGame.SaveGameToMemory(device, list));
-                Assert.True(File.Exists(Path.Combine(folder, "PlatformHack", "PlatformHack", "PlatformHack.sav")));
+                string file = Path.Combine(folder, "PlatformHack", "PlatformHack", "PlatformHack.sav");
+                Assert.True(File.Exists(file));
 
                 SaveGameData read = SaveGame.LoadGameFromMemory(device).GetSavedGameData(2);
                 Assert.Equal("Ada", read.charName);
@@ -36,7 +37,6 @@ namespace PlatformHack.Tests
                 Assert.Equal("", SaveGame.LoadGameFromMemory(device).GetSavedGameData(0).charName);
 
                 // a corrupt save reads as five empty slots and leaves the file closed
-                string file = Path.Combine(folder, "PlatformHack", "PlatformHack", "PlatformHack.sav");
                 File.WriteAllText(file, "not a save");
                 Assert.Equal("", SaveGame.LoadGameFromMemory(device).GetSavedGameData(2).charName);
                 Assert.DoesNotContain(Directory.GetFiles("/proc/self/fd"), fd => new FileInfo(fd).LinkTarget == file);
