@@ -33,7 +33,7 @@ namespace PlatformHack
         public void PlayAnimation(Animation animation)
         {
             // If this animation is already running, do not restart it.
-            if ((object)Animation == (object)animation)
+            if (Animation == animation)
                 return;
 
             // Start the new animation.

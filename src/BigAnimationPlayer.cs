@@ -43,7 +43,7 @@ namespace PlatformHack
         public void PlayAnimation(BigAnimation animation)
         {
             // If this animation is already running, do not restart it.
-            if ((object)Animation == (object)animation)
+            if (Animation == animation)
                 return;
             this.animation = animation;
             this.frameIndex = 0;

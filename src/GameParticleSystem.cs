@@ -63,7 +63,7 @@ namespace PlatformHack
 
         public static float RandomBetween(float min, float max)
         {
-            return (float)(min + (float)random.NextDouble() * (max - min));
+            return min + (float)random.NextDouble() * (max - min);
         }
 
         public void spawnShatter(Vector2 pos, int count)

@@ -144,7 +144,7 @@ namespace PlatformHack
             Rotation += RotationSpeed * dt;
 
             // Increment age
-            TimeSinceStart += (float)(dt);
+            TimeSinceStart += dt;
           
 
 

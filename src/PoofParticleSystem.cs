@@ -27,8 +27,8 @@ namespace PlatformHack
             maxScale = 2f;
             minNumParticles = 10;
             maxNumParticles = 1000;
-            minRotationSpeed = (float)5;
-            maxRotationSpeed = (float)10;
+            minRotationSpeed = 5f;
+            maxRotationSpeed = 10f;
         }
 
 
@@ -39,7 +39,7 @@ namespace PlatformHack
 
         private Vector2 getRadialVector()
         {
-            return new Vector2((float)RandomBetween(-4000, 4000), (float)RandomBetween(-2000, 2000));
+            return new Vector2(RandomBetween(-4000, 4000), RandomBetween(-2000, 2000));
         }
 
 
@@ -52,9 +52,9 @@ namespace PlatformHack
             p.TimeSinceStart = 0f;
             accelerations.Add(GetFloatVector());
             velocities.Add(getRadialVector());
-            float lifetime = (float)RandomBetween(minLifetime, maxLifetime);
-            float scale = (float)RandomBetween(minScale, maxScale);
-            float rotationSpeed = (float)RandomBetween(minRotationSpeed, maxRotationSpeed);
+            float lifetime = RandomBetween(minLifetime, maxLifetime);
+            float scale = RandomBetween(minScale, maxScale);
+            float rotationSpeed = RandomBetween(minRotationSpeed, maxRotationSpeed);
             int randNum = GameParticleSystem.Random.Next(1);
             VectorParticle.ParticleType pt = VectorParticle.ParticleType.Normal;
             if (randNum == 0)

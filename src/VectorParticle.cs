@@ -147,7 +147,7 @@ namespace PlatformHack
             Position = Position + Velocity * dt;
             Rotation = Rotation + RotationSpeed * dt;
 
-            TimeSinceStart += (float)dt;
+            TimeSinceStart += dt;
         }
 
         public void UpdateCurve(float dt)
@@ -164,7 +164,7 @@ namespace PlatformHack
 
             Position = Position + (Velocity * dt);
 
-            TimeSinceStart += (float)dt;
+            TimeSinceStart += dt;
         }
 
 
@@ -179,7 +179,7 @@ namespace PlatformHack
             }
             Position = new Vector2(Position.X + (Velocity.X * dt), Position.Y + sin.Evaluate(TimeSinceStart * 12f) * 2f);
 
-            TimeSinceStart += (float)dt;
+            TimeSinceStart += dt;
         }      
 
         public void UpdateCurveCos(float dt)
@@ -193,7 +193,7 @@ namespace PlatformHack
             }
             Position =new Vector2(Position.X + (Velocity.X*dt), Position.Y + cos.Evaluate(TimeSinceStart*12f)*2f);
 
-            TimeSinceStart += (float)dt;
+            TimeSinceStart += dt;
         }
 
         public void UpdateZigZag(float dt)
@@ -222,7 +222,7 @@ namespace PlatformHack
 
             Position = Position + Velocity * dt;           
 
-            TimeSinceStart += (float)dt;
+            TimeSinceStart += dt;
         }
 
         private void addVelocityIfNew(Vector2 v)
@@ -242,7 +242,7 @@ namespace PlatformHack
             }
             Position = new Vector2(Position.X + (Velocity.X * dt), Position.Y + random.Evaluate(TimeSinceStart));
 
-            TimeSinceStart += (float)dt;
+            TimeSinceStart += dt;
         }   
     }
 }
