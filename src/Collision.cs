@@ -349,10 +349,10 @@ namespace PlatformHack
             Vector2 pos = vec1;
             while (vec1 != vec2 && incrementVector(ref pos, vecLOS, vec2, 24))
             {
-                int left = (int)Math.Floor((float)pos.X / 64f);
-                int right = (int)Math.Ceiling((float)pos.X / 64f) - 1;
-                int top = (int)Math.Floor((float)pos.Y / 48f);
-                int bottom = (int)Math.Ceiling((float)pos.Y / 48f) - 1;
+                int left = (int)Math.Floor((float)pos.X / Tile.Width);
+                int right = (int)Math.Ceiling((float)pos.X / Tile.Width) - 1;
+                int top = (int)Math.Floor((float)pos.Y / Tile.Height);
+                int bottom = (int)Math.Ceiling((float)pos.Y / Tile.Height) - 1;
 
                 for (int y = top; y <= bottom; y++)
                 {
@@ -381,10 +381,10 @@ namespace PlatformHack
             int plusX = 5;
             int left, right, top, bottom;
             Rectangle localBounds = BoundingRectangle;
-            left = (int)Math.Floor((float)(localBounds.Left - plusX) / 64f);
-            right = (int)Math.Floor((float)(localBounds.Right + plusX) / 64f);
-            top = (int)Math.Floor((float)(localBounds.Top) / 48f);
-            bottom = (int)Math.Ceiling((float)(localBounds.Bottom) / 48f) - 1;
+            left = (int)Math.Floor((float)(localBounds.Left - plusX) / Tile.Width);
+            right = (int)Math.Floor((float)(localBounds.Right + plusX) / Tile.Width);
+            top = (int)Math.Floor((float)(localBounds.Top) / Tile.Height);
+            bottom = (int)Math.Ceiling((float)(localBounds.Bottom) / Tile.Height) - 1;
             switch (wall)
             { 
                 case 1: // left wall
@@ -428,10 +428,10 @@ namespace PlatformHack
             bool isColliding = false;
             int left, right, top, bottom;
             Rectangle localBounds = BoundingRectangle;
-            left = (int)Math.Floor((float)localBounds.Left / 64f);
-            right = (int)Math.Ceiling((float)localBounds.Right / 64f) - 1;
-            top = (int)Math.Floor((float)localBounds.Top / 48f);
-            bottom = (int)Math.Ceiling((float)localBounds.Bottom / 48f);
+            left = (int)Math.Floor((float)localBounds.Left / Tile.Width);
+            right = (int)Math.Ceiling((float)localBounds.Right / Tile.Width) - 1;
+            top = (int)Math.Floor((float)localBounds.Top / Tile.Height);
+            bottom = (int)Math.Ceiling((float)localBounds.Bottom / Tile.Height);
 
 
 
@@ -459,10 +459,10 @@ namespace PlatformHack
         {
             // Get the player's bounding rectangle and find neighboring tiles.
             Rectangle localBounds = BoundingRectangle;
-            int left = (int)Math.Floor((float)localBounds.Left / 64f);
-            int right = (int)Math.Ceiling((float)localBounds.Right / 64f) - 1;
-            int top = (int)Math.Floor((float)localBounds.Top / 48f);
-            int bottom = (int)Math.Ceiling((float)localBounds.Bottom / 48f) - 1;
+            int left = (int)Math.Floor((float)localBounds.Left / Tile.Width);
+            int right = (int)Math.Ceiling((float)localBounds.Right / Tile.Width) - 1;
+            int top = (int)Math.Floor((float)localBounds.Top / Tile.Height);
+            int bottom = (int)Math.Ceiling((float)localBounds.Bottom / Tile.Height) - 1;
 
             isOnGround = false;
             onLadder = false;
@@ -774,8 +774,8 @@ namespace PlatformHack
         /// </summary>
         public static Vector2 getTileCoord(Vector2 point, Level lev)
         {
-            int diffX = (int)Math.Floor((point.X / 64));
-            int diffY = (int)Math.Floor((point.Y / 48));
+            int diffX = (int)Math.Floor((point.X / Tile.Width));
+            int diffY = (int)Math.Floor((point.Y / Tile.Height));
             return new Vector2(diffX, diffY); ;
         }
         /// <summary>
@@ -783,13 +783,13 @@ namespace PlatformHack
         /// </summary>
         public static Vector2 getWorldCoord(Vector2 point)
         {
-            Vector2 closestPos = new Vector2(point.X * 64f, point.Y * 48f);
-            return closestPos + new Vector2(64 / 2f, 48f);
+            Vector2 closestPos = new Vector2(point.X * Tile.Width, point.Y * Tile.Height);
+            return closestPos + new Vector2(Tile.Width / 2f, Tile.Height);
         }
 
         public static Vector2 getWorldCoordCenter(Vector2 point)
         {
-            Vector2 closestPos = new Vector2(point.X * 64f, point.Y * 48f);
+            Vector2 closestPos = new Vector2(point.X * Tile.Width, point.Y * Tile.Height);
             return closestPos;
         }
 
@@ -801,18 +801,18 @@ namespace PlatformHack
         {
 
             Rectangle localBounds = BoundingRectangle;
-            int left = (int)Math.Floor((float)localBounds.Left / 64f);
-            int right = (int)Math.Ceiling((float)localBounds.Right / 64f) - 1;
-            int top = (int)Math.Floor((float)localBounds.Top / 48f);
-            int bottom = (int)Math.Ceiling((float)localBounds.Bottom / 48f);
+            int left = (int)Math.Floor((float)localBounds.Left / Tile.Width);
+            int right = (int)Math.Ceiling((float)localBounds.Right / Tile.Width) - 1;
+            int top = (int)Math.Floor((float)localBounds.Top / Tile.Height);
+            int bottom = (int)Math.Ceiling((float)localBounds.Bottom / Tile.Height);
             Vector2 pos;
 
             for (int y = top; y <= bottom; y++)
             {
                 for (int x = right; x >= left; x--)
                 {
-                    pos = new Vector2(x * 64, y * 48);
-                    Rectangle rec = new Rectangle((int)pos.X, (int)pos.Y, 64, 48);
+                    pos = new Vector2(x * Tile.Width, y * Tile.Height);
+                    Rectangle rec = new Rectangle((int)pos.X, (int)pos.Y, Tile.Width, Tile.Height);
                     DrawPrimitives.drawRectangle(rec.X, rec.Y, rec.X + rec.Width, rec.Y + rec.Height, lev, Color.Yellow, spriteBatch, false, 5);
                    
                 }
@@ -827,10 +827,10 @@ namespace PlatformHack
         {
             int left, right, top, bottom;
             Rectangle localBounds = BoundingRectangle;
-            left = (int)Math.Floor((float)localBounds.Left / 64f);
-            right = (int)Math.Ceiling((float)localBounds.Right / 64f) - 1;
-            top = (int)Math.Floor((float)localBounds.Top / 48f);
-            bottom = (int)Math.Ceiling((float)localBounds.Bottom / 48f);
+            left = (int)Math.Floor((float)localBounds.Left / Tile.Width);
+            right = (int)Math.Ceiling((float)localBounds.Right / Tile.Width) - 1;
+            top = (int)Math.Floor((float)localBounds.Top / Tile.Height);
+            bottom = (int)Math.Ceiling((float)localBounds.Bottom / Tile.Height);
             if (isLeft)
             {
                 //left hand side relative to enemy

@@ -265,7 +265,7 @@ namespace PlatformHack
             foreach (Vector2 vec in tilelist)
             {
                 pos = Collision.getWorldCoord(vec);
-                dest = new Rectangle((int)pos.X, (int)pos.Y, 64, 48);
+                dest = new Rectangle((int)pos.X, (int)pos.Y, Tile.Width, Tile.Height);
                 spriteBatch.Draw(whitePixel, dest, Color.Pink);
             }
         }

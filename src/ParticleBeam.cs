@@ -179,10 +179,10 @@ namespace PlatformHack
             // Example: B at (130, 100) gives left and right tile 2 and top and bottom tile 2, so
             // exactly one tile is checked.
             Rectangle bounds = new Rectangle((int) beam.B.X, (int) beam.B.Y, 1, 1);
-            int leftTile = (int)Math.Floor((float)bounds.Left / 64f);
-            int rightTile = (int)Math.Ceiling(((float)bounds.Right / 64f)) - 1;
-            int topTile = (int)Math.Floor((float)bounds.Top / 48f);
-            int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / 48f)) - 1;
+            int leftTile = (int)Math.Floor((float)bounds.Left / Tile.Width);
+            int rightTile = (int)Math.Ceiling(((float)bounds.Right / Tile.Width)) - 1;
+            int topTile = (int)Math.Floor((float)bounds.Top / Tile.Height);
+            int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / Tile.Height)) - 1;
             for (int y = topTile; y <= bottomTile; ++y)
             {
                 for (int x = leftTile; x <= rightTile; ++x)
