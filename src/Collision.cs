@@ -349,10 +349,10 @@ namespace PlatformHack
             Vector2 pos = vec1;
             while (vec1 != vec2 && incrementVector(ref pos, vecLOS, vec2, 24))
             {
-                int left = (int)Math.Floor((float)pos.X / Tile.Width);
-                int right = (int)Math.Ceiling((float)pos.X / Tile.Width) - 1;
-                int top = (int)Math.Floor((float)pos.Y / Tile.Height);
-                int bottom = (int)Math.Ceiling((float)pos.Y / Tile.Height) - 1;
+                int left = (int)Math.Floor(pos.X / Tile.Width);
+                int right = (int)Math.Ceiling(pos.X / Tile.Width) - 1;
+                int top = (int)Math.Floor(pos.Y / Tile.Height);
+                int bottom = (int)Math.Ceiling(pos.Y / Tile.Height) - 1;
 
                 for (int y = top; y <= bottom; y++)
                 {

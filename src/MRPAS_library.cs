@@ -161,7 +161,7 @@ namespace PlatformHack
             int nbFound = 0;
             // Opaque cells whose ranges touch the run starting at slope 0 extend farVisible
             // instead of adding a mark, so every slope below it is known to be hidden.
-            double farVisible = ((double)0);
+            double farVisible = 0;
             int i = playerY + (dy);
             bool again;
 
@@ -187,9 +187,9 @@ namespace PlatformHack
                 {
                     int k = j + (i * (m.width));
                     again = true;
-                    double minSlope = (((double)(px))) * slopeStart;
+                    double minSlope = px * slopeStart;
                     double centerSlope = (minSlope) + slopeHalf;
-                    double maxSlope = (((double)(px))) * slopeStart + slopeStart;
+                    double maxSlope = px * slopeStart + slopeStart;
 
                     // Marks found in the current row are not consulted until the next row, because
                     // nbFound is only refreshed after the row is done.
@@ -279,7 +279,7 @@ namespace PlatformHack
                 if (!(!(i < 0 || i >= m.height))) stop = true;
                 // farVisible reaching 1 means everything farther out in this quadrant is in
                 // shadow.
-                if (farVisible == ((double)1))
+                if (farVisible == 1)
                 {
                     stop = true;
                 }
@@ -292,7 +292,7 @@ namespace PlatformHack
             stop = false;
             markStart = 0;
             nbFound = 0;
-            farVisible = ((double)0);
+            farVisible = 0;
             int ii = playerX + (dx);
 
             if (!(!(ii < 0 || ii >= m.width))) stop = true;
@@ -300,7 +300,7 @@ namespace PlatformHack
             while (!(!(!stop)))
             {
                 double slopeStart = ((((double)(1))) / (distance + 1));
-                double halfSlope = slopeStart * ((double)0.5);
+                double halfSlope = slopeStart * 0.5;
                 int py = (int)((farVisible) / (slopeStart));
                 int minY = Math.Max(0, playerY - (distance));
                 int maxY = Math.Min(m.height - 1, playerY + (distance));
@@ -310,9 +310,9 @@ namespace PlatformHack
                 {
                     int k = ii + (jj * (m.width));
                     again = true;
-                    double minSlope = (((double)(py))) * slopeStart;
+                    double minSlope = py * slopeStart;
                     double centerSlope = (minSlope + (halfSlope));
-                    double maxSlope = (((double)(py))) * slopeStart + slopeStart;
+                    double maxSlope = py * slopeStart + slopeStart;
 
                     if (!(!(nbFound > 0)))
                     {
@@ -380,7 +380,7 @@ namespace PlatformHack
                 nbFound = markStart;
                 ii += dx;
                 if (!(!(ii < 0 || ii >= m.width))) stop = true;
-                if (farVisible == ((double)1))
+                if (farVisible == 1)
                     stop = true;
             }
 
