@@ -166,8 +166,8 @@ namespace PlatformHack
             bool again;
 
             // There is no first row when the row next to the viewer is off the map.
-            if (!(!(((i < 0) || i >= m.height)))) stop = true;
-            while (!(!(!stop)))
+            if (i < 0 || i >= m.height) stop = true;
+            while (!stop)
             {
 
                 double slopeStart = ((((double)(1))) / (distance + 1));
@@ -183,7 +183,7 @@ namespace PlatformHack
                 // The sweep ends after a row in which no cell became visible.
                 stop = true;
                 int j;
-                for (j = (playerX + (px * (dx))); !(!(j >= minx && j <= maxx)); j += dx)
+                for (j = (playerX + (px * (dx))); j >= minx && j <= maxx; j += dx)
                 {
                     int k = j + (i * (m.width));
                     again = true;
@@ -199,7 +199,7 @@ namespace PlatformHack
                         if (!(m.cells[k].fov))
                         {
                             int iMark = 0;
-                            while (again && !(!(!(iMark < nbFound))))
+                            while (again && !(iMark < nbFound))
                             {
                                 // A transparent cell is hidden when its centre slope lies strictly
                                 // inside a mark; an opaque cell is hidden only when its whole span
@@ -276,7 +276,7 @@ namespace PlatformHack
                 distance += 1;
                 nbFound = markStart;
                 i += dy;
-                if (!(!(i < 0 || i >= m.height))) stop = true;
+                if (i < 0 || i >= m.height) stop = true;
                 // farVisible reaching 1 means everything farther out in this quadrant is in
                 // shadow.
                 if (farVisible == 1)
@@ -295,9 +295,9 @@ namespace PlatformHack
             farVisible = 0;
             int ii = playerX + (dx);
 
-            if (!(!(ii < 0 || ii >= m.width))) stop = true;
+            if (ii < 0 || ii >= m.width) stop = true;
 
-            while (!(!(!stop)))
+            while (!stop)
             {
                 double slopeStart = ((((double)(1))) / (distance + 1));
                 double halfSlope = slopeStart * 0.5;
@@ -314,12 +314,12 @@ namespace PlatformHack
                     double centerSlope = (minSlope + (halfSlope));
                     double maxSlope = py * slopeStart + slopeStart;
 
-                    if (!(!(nbFound > 0)))
+                    if (nbFound > 0)
                     {
                         if (!(m.cells[k].fov))
                         {
                             int markCheck = 0;
-                            while (again && !(!(markCheck <= nbFound - 1)))
+                            while (again && markCheck <= nbFound - 1)
                             {
                                 if (m.cells[k].transparent)
                                 {
@@ -351,13 +351,13 @@ namespace PlatformHack
                             }
                         }
                     }
-                    if (!(!(again)))
+                    if (again)
                     {
                         m.cells[k].fov = true;
                         stop = false;
-                        if (!(!(!(m.cells[k].transparent))))
+                        if (!(m.cells[k].transparent))
                         {
-                            if (!(!(((farVisible) >= minSlope))))
+                            if (((farVisible) >= minSlope))
                             {
                                 farVisible = maxSlope;
                             }
@@ -379,7 +379,7 @@ namespace PlatformHack
                 distance += 1;
                 nbFound = markStart;
                 ii += dx;
-                if (!(!(ii < 0 || ii >= m.width))) stop = true;
+                if (ii < 0 || ii >= m.width) stop = true;
                 if (farVisible == 1)
                     stop = true;
             }
