@@ -139,12 +139,12 @@ namespace PlatformHack
 
         int getColorCount(Color[] array)
         {
-            int tempInt = 0;
+            int count = 0;
             for (int i = 0; i < array.Length; i++)
             {
-                if (array[i].A != 0) { tempInt++; }
+                if (array[i].A != 0) { count++; }
             }
-            return tempInt;
+            return count;
         }
 
         public Rectangle getCollisionRectangle(int FrameIndex, bool flip)

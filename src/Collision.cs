@@ -564,18 +564,18 @@ namespace PlatformHack
         public static Color[] flipColorArray(Color[] array, int width, int height)
         {
             Color[] data = new Color[height * width];
-            Color[] array1 = new Color[width];
+            Color[] row = new Color[width];
             for (int y = 0; y < height; y++)
             {
                 //fill an array with all values in the row
                 for (int x = 0; x < width; x++)
                 {
-                    array1[x] = array[width * y + x];
+                    row[x] = array[width * y + x];
                 }
                 //place all values of that array into the flipped array, in reverse order.
                 for (int x = width; x > 0; x--)
                 {
-                    data[width * y + (width - x)] = array1[x - 1];
+                    data[width * y + (width - x)] = row[x - 1];
                 }
             }
             return data;
@@ -603,9 +603,9 @@ namespace PlatformHack
         {
             int diffX = (int)(end.X - start.X);
             int diffY = (int)(end.Y - start.Y);
-            int max = (int)Math.Abs(start.X - end.X);
-            int min = (int)Math.Abs(start.Y - end.Y);
-            int distance = (int)Math.Sqrt((Math.Pow(max, 2) + Math.Pow(min, 2)));
+            int lengthX = (int)Math.Abs(start.X - end.X);
+            int lengthY = (int)Math.Abs(start.Y - end.Y);
+            int distance = (int)Math.Sqrt((Math.Pow(lengthX, 2) + Math.Pow(lengthY, 2)));
             int numberOfPoints;
             int spaceX;
             int spaceY;
@@ -774,9 +774,9 @@ namespace PlatformHack
         /// </summary>
         public static Vector2 getTileCoord(Vector2 point, Level lev)
         {
-            int diffX = (int)Math.Floor((point.X / Tile.Width));
-            int diffY = (int)Math.Floor((point.Y / Tile.Height));
-            return new Vector2(diffX, diffY); ;
+            int tileX = (int)Math.Floor((point.X / Tile.Width));
+            int tileY = (int)Math.Floor((point.Y / Tile.Height));
+            return new Vector2(tileX, tileY); ;
         }
         /// <summary>
         /// Used to convert tile correlation, such as player.Position / 48, to world coordinates.
@@ -934,10 +934,10 @@ namespace PlatformHack
         {
             Vector2 topLeft = new Vector2(Rec.X, Rec.Y);
             Vector2 botLeft = new Vector2(Rec.X, Rec.Y + Rec.Height);
-            Vector2 topRight = new Vector2(Rec.X + Rec.Width, Rec.Y + Rec.Height);
-            Vector2 botRight = new Vector2(Rec.X + Rec.Width, Rec.Y);
-            if (IntersectLineLine(A, B, topLeft, botLeft) || IntersectLineLine(A, B, botLeft, topRight) || IntersectLineLine(A, B, topRight, botRight) ||
-                IntersectLineLine(A, B, botRight, topLeft))
+            Vector2 botRight = new Vector2(Rec.X + Rec.Width, Rec.Y + Rec.Height);
+            Vector2 topRight = new Vector2(Rec.X + Rec.Width, Rec.Y);
+            if (IntersectLineLine(A, B, topLeft, botLeft) || IntersectLineLine(A, B, botLeft, botRight) || IntersectLineLine(A, B, botRight, topRight) ||
+                IntersectLineLine(A, B, topRight, topLeft))
                 return true;
             else
                 return false;

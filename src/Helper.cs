@@ -51,10 +51,10 @@ namespace PlatformHack
         {
             int x = (int)Math.Round(vec.X, 0);
             int y = (int)Math.Round(vec.Y, 0);
-            int z = gcd(x, y);
-            if (z == 0)
+            int divisor = gcd(x, y);
+            if (divisor == 0)
                 return Vector2.Zero;
-            return new Vector2(x / z, y / z);
+            return new Vector2(x / divisor, y / divisor);
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace PlatformHack
             // Keys span 0 to 100 in equal steps, so four values sit at 0, 25, 50 and 75; when not
             // smooth, an extra key 0.01 before each step repeats the previous value so the curve
             // jumps instead of blending.
-            float num = 100f / numArray.Length;
+            float spacing = 100f / numArray.Length;
 
             for (int i = 0; i < numArray.Length; i++)
             {
@@ -109,12 +109,12 @@ namespace PlatformHack
                 {
                     if (!(i -1 < 0))
                     {
-                        curve.Keys.Add(new CurveKey(i * num-0.01f, numArray[i-1]));
+                        curve.Keys.Add(new CurveKey(i * spacing-0.01f, numArray[i-1]));
                     }
 
                 }
 
-                curve.Keys.Add(new CurveKey(i * num, numArray[i]));
+                curve.Keys.Add(new CurveKey(i * spacing, numArray[i]));
             }
 
             return curve;

@@ -157,7 +157,7 @@ namespace PlatformHack
 
             int distance = 1;
             bool stop = false;
-            int markStart = 0;
+            int markCount = 0;
             int nbFound = 0;
             // Opaque cells whose ranges touch the run starting at slope 0 extend farVisible
             // instead of adding a mark, so every slope below it is known to be hidden.
@@ -220,18 +220,18 @@ namespace PlatformHack
                                 }
                                 if (again)
                                 {
-                                    bool check2;
+                                    bool reachable;
                                     // The cell must also be reachable: the cell one step back
                                     // toward the viewer, or the one diagonally behind it, has to
                                     // be seen and transparent. A diagonal column that falls off
                                     // the map counts as passing.
                                     if (!(m.cells[k - m.width * dy].fov && m.cells[k - m.width * dy].transparent))
                                     {
-                                        check2 = !(j - dx >= 0 && j - dx < m.width)
+                                        reachable = !(j - dx >= 0 && j - dx < m.width)
                                             || (m.cells[k - m.width * dy - dx].fov && m.cells[k - m.width * dy - dx].transparent);
                                     }
-                                    else check2 = true;
-                                    if (!(check2)) again = false;
+                                    else reachable = true;
+                                    if (!(reachable)) again = false;
                                 }
                                 
                                 iMark += 1;
@@ -254,9 +254,9 @@ namespace PlatformHack
                             }
                             else
                             {
-                                marksStart[markStart] = minSlope;
-                                marksEnd[markStart] = maxSlope;
-                                markStart += 1;
+                                marksStart[markCount] = minSlope;
+                                marksEnd[markCount] = maxSlope;
+                                markCount += 1;
                             }
                             // With lightWalls off, walls still cast shadow but are left unmarked
                             // in the result.
@@ -274,7 +274,7 @@ namespace PlatformHack
                     stop = true;
                 }
                 distance += 1;
-                nbFound = markStart;
+                nbFound = markCount;
                 i += dy;
                 if (i < 0 || i >= m.height) stop = true;
                 // farVisible reaching 1 means everything farther out in this quadrant is in
@@ -290,7 +290,7 @@ namespace PlatformHack
             // do not share shadows.
             distance = 1;
             stop = false;
-            markStart = 0;
+            markCount = 0;
             nbFound = 0;
             farVisible = 0;
             int ii = playerX + (dx);
@@ -333,18 +333,18 @@ namespace PlatformHack
                                 }
                                 if (again)
                                 {
-                                    bool check2;
+                                    bool reachable;
                                     // The same reachability check turned sideways: the cell one
                                     // column back toward the viewer, or the one diagonally behind
                                     // it.
                                     if (!(m.cells[k - dx].fov && m.cells[k - dx].transparent))
                                     {
-                                        check2 = !(jj - dy >= 0 && jj - dy < m.height)
+                                        reachable = !(jj - dy >= 0 && jj - dy < m.height)
                                             || (m.cells[k - m.width * dy - dx].fov && m.cells[k - m.width * dy - dx].transparent);
                                     }
-                                    else check2 = true;
+                                    else reachable = true;
 
-                                    if (!(check2)) again = false;
+                                    if (!(reachable)) again = false;
                                 }
 
                                 markCheck += 1;
@@ -363,9 +363,9 @@ namespace PlatformHack
                             }
                             else
                             {
-                                marksStart[markStart] = minSlope;
-                                marksEnd[markStart] = maxSlope;
-                                markStart += 1;
+                                marksStart[markCount] = minSlope;
+                                marksEnd[markCount] = maxSlope;
+                                markCount += 1;
                             }
                             if (!(lightWalls))
                                 m.cells[k].fov = false;
@@ -377,7 +377,7 @@ namespace PlatformHack
                 if (distance == maxRadius)
                     stop = true;
                 distance += 1;
-                nbFound = markStart;
+                nbFound = markCount;
                 ii += dx;
                 if (ii < 0 || ii >= m.width) stop = true;
                 if (farVisible == 1)

@@ -10,19 +10,19 @@ namespace PlatformHack
 		{
 			// Calculate half sizes.
 			float halfWidthA = rectA.Width / 2.0f;
-			float heightWidthA = rectA.Height / 2.0f;
+			float halfHeightA = rectA.Height / 2.0f;
 			float halfWidthB = rectB.Width / 2.0f;
-			float heightWidthB = rectB.Height / 2.0f;
+			float halfHeightB = rectB.Height / 2.0f;
 
 			// Calculate centers.
-			Vector2 centerA = new Vector2(rectA.Left + halfWidthA, rectA.Top + heightWidthA);
-			Vector2 centerB = new Vector2(rectB.Left + halfWidthB, rectB.Top + heightWidthB);
+			Vector2 centerA = new Vector2(rectA.Left + halfWidthA, rectA.Top + halfHeightA);
+			Vector2 centerB = new Vector2(rectB.Left + halfWidthB, rectB.Top + halfHeightB);
 
 			// Calculate current and minimum-non-intersecting distances between centers.
 			float distanceX = centerA.X - centerB.X;
 			float distanceY = centerA.Y - centerB.Y;
 			float minDistanceX = halfWidthA + halfWidthB;
-			float minDistanceY = heightWidthA + heightWidthB;
+			float minDistanceY = halfHeightA + halfHeightB;
 
 			// If we are not intersecting at all, return (0, 0).
 			if (Math.Abs(distanceX) >= minDistanceX || Math.Abs(distanceY) >= minDistanceY)

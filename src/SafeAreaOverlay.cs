@@ -46,10 +46,10 @@ namespace PlatformHack
                                            safeArea.X - viewport.X,
                                            viewport.Height);
 
-            Rectangle top = new Rectangle(safeArea.Right,
-                                          viewport.Y,
-                                          right - safeArea.Right,
-                                          viewport.Height);
+            Rectangle rightRect = new Rectangle(safeArea.Right,
+                                                viewport.Y,
+                                                right - safeArea.Right,
+                                                viewport.Height);
 
             Rectangle topRect = new Rectangle(safeArea.Left,
                                               viewport.Y,
@@ -68,7 +68,7 @@ namespace PlatformHack
             spriteBatch.Begin();
             // Left, right, top, bottom
             spriteBatch.Draw(dummyTexture, left, semiTransparentRedColour); //left box
-            spriteBatch.Draw(dummyTexture, top, semiTransparentRedColour); //right box
+            spriteBatch.Draw(dummyTexture, rightRect, semiTransparentRedColour); //right box
             spriteBatch.Draw(dummyTexture, topRect, semiTransparentRedColour); //top box
             spriteBatch.Draw(dummyTexture, bottomRect, semiTransparentRedColour); //bottom box
             spriteBatch.End();
