@@ -55,13 +55,13 @@ namespace PlatformHack
         {
             // Both motion lists are passed empty; lifetime is fixed at 4 seconds, scale at
             // maxScale (2.0) and rotation speed at 0.
-            List<Vector2> linMotions = new List<Vector2>();
-            List<Vector2> rotMotions = new List<Vector2>();
-            float lf = 4.0f;
-            float st = maxScale;
-            float rt = 0.0f;
+            List<Vector2> velocities = new List<Vector2>();
+            List<Vector2> accelerations = new List<Vector2>();
+            float lifetime = 4.0f;
+            float scale = maxScale;
+            float rotationSpeed = 0.0f;
             VectorParticle.ParticleType partType = VectorParticle.ParticleType.Normal;
-            p.Initialize(where, linMotions, rotMotions, lf, st, rt, partType, curveDictionary);
+            p.Initialize(where, velocities, accelerations, lifetime, scale, rotationSpeed, partType, curveDictionary);
             p.Rotation = 0.0f;
         }
 
@@ -82,7 +82,7 @@ namespace PlatformHack
 
                 // The colour channels are multiplied by alpha as well, so the heart fades toward
                 // transparent black rather than only losing opacity.
-                Color curCoolColor = new Color(
+                Color color = new Color(
                     (col.R / 255.0f) * alpha,
                     (col.G / 255.0f) * alpha,
                     (col.B / 255.0f) * alpha,
@@ -91,9 +91,9 @@ namespace PlatformHack
 
                 // This value is passed as the draw scale. It rises from 0.25× to 4.25× the
                 // particle's scale, so at mid-life a scale-2 heart draws at 2 × 2.25 = 4.5.
-                float particleAlpha = p.Scale * (0.25f + 4f * normalizedLifetime);
-                spriteBatch.Draw(texture, p.Position, null, curCoolColor,
-                    p.Rotation, origin, particleAlpha, SpriteEffects.None, 0.0f);
+                float scale = p.Scale * (0.25f + 4f * normalizedLifetime);
+                spriteBatch.Draw(texture, p.Position, null, color,
+                    p.Rotation, origin, scale, SpriteEffects.None, 0.0f);
             }
         }
     }

@@ -27,17 +27,17 @@ namespace PlatformHack {
         }
 
         protected override void InitializeParticle(VectorParticle p, Vector2 where) {
-            List<Vector2> initialValues = new List<Vector2>();
-            List<Vector2> endValues = new List<Vector2>();
+            List<Vector2> velocities = new List<Vector2>();
+            List<Vector2> accelerations = new List<Vector2>();
 
             float lifetime = RandomBetween(minLifetime, maxLifetime);
 
             float scale = RandomBetween(minScale, maxScale);
-            float rotation = 0;
+            float rotationSpeed = 0;
 
             VectorParticle.ParticleType type = VectorParticle.ParticleType.Normal;
  
-            p.Initialize(where, initialValues, endValues, lifetime, scale, rotation, type, curveDictionary);
+            p.Initialize(where, velocities, accelerations, lifetime, scale, rotationSpeed, type, curveDictionary);
             p.Rotation = 0;
         }
 

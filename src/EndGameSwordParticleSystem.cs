@@ -32,14 +32,14 @@ namespace PlatformHack
 
         protected override void InitializeParticle(VectorParticle p, Vector2 where)
         {
-            List<Vector2> angles = new List<Vector2>();
-            List<Vector2> influences = new List<Vector2>();
+            List<Vector2> velocities = new List<Vector2>();
+            List<Vector2> accelerations = new List<Vector2>();
             float lifetime = 4;
             float scale = maxScale;
-            float rotation = 0f;
+            float rotationSpeed = 0f;
             VectorParticle.ParticleType type = VectorParticle.ParticleType.Normal;
             
-            p.Initialize(where, angles, influences, lifetime, scale, rotation, type, curveDictionary);
+            p.Initialize(where, velocities, accelerations, lifetime, scale, rotationSpeed, type, curveDictionary);
             p.Rotation = 0;
         }
             
@@ -51,9 +51,9 @@ namespace PlatformHack
                     continue;
                 //calculate the Alpha values based on Bezier curve math
                 float u = p.TimeSinceStart / p.Lifetime;
-                float cycle = 4.0f * u * (1 - u);
+                float alpha = 4.0f * u * (1 - u);
 
-                Color color = new Color(col.R / 255.0f * cycle, col.G / 255.0f * cycle, col.B / 255.0f * cycle, cycle);
+                Color color = new Color(col.R / 255.0f * alpha, col.G / 255.0f * alpha, col.B / 255.0f * alpha, alpha);
                 float scale = p.Scale *(.25f+4*u);
 
                 spriteBatch.Draw(texture, p.Position, null, color, p.Rotation, origin, scale, SpriteEffects.None, 0);

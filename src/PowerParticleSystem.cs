@@ -59,12 +59,12 @@ namespace PlatformHack
         {
             // Get the direction of the particle
 
-            List<Vector2> path = new List<Vector2>();
+            List<Vector2> velocities = new List<Vector2>();
             // Passed to Initialize empty.
-            List<Vector2> normals = new List<Vector2>();
-            // Velocity starts at zero; the one point in path comes from getBloodVector2.
+            List<Vector2> accelerations = new List<Vector2>();
+            // Velocity starts at zero; the one vector in velocities comes from getBloodVector2.
             p.Velocity = new Vector2(0, 0);
-            path.Add(getBloodVector2());
+            velocities.Add(getBloodVector2());
 
             // Get the lifetime for the particle
             float lifetime = RandomBetween(minLifetime, maxLifetime);
@@ -74,27 +74,27 @@ namespace PlatformHack
 
             // Get the rotation speed.
             float rotationSpeed = RandomBetween(minRotationSpeed, maxRotationSpeed);
-            int go = GameParticleSystem.Random.Next(1);
+            int randomState = GameParticleSystem.Random.Next(1);
             VectorParticle.ParticleType type = VectorParticle.ParticleType.Normal;
             // Normal particles are shifted 0 to 10 pixels right of the given point, spreading a
             // burst's starting positions along a short horizontal strip.
-            if (go == 0)
+            if (randomState == 0)
             {
                 type = VectorParticle.ParticleType.Normal;
                 where = new Vector2(where.X + RandomBetween(0, 10), where.Y);
             }
-            if (go == 1)
+            if (randomState == 1)
             {
                 type = VectorParticle.ParticleType.CurveSine;
                 where = new Vector2(where.X + RandomBetween(0, 10), where.Y - 10);
             }
-            if (go == 2)
+            if (randomState == 2)
             {
                 type = VectorParticle.ParticleType.CurveCos;
                 where = new Vector2(where.X + RandomBetween(0, 10), where.Y);
             }
             // Initialize the particle.
-            p.Initialize(where, path, normals, lifetime, scale, rotationSpeed, type, curveDictionary);
+            p.Initialize(where, velocities, accelerations, lifetime, scale, rotationSpeed, type, curveDictionary);
         }
     }
 }
