@@ -333,8 +333,7 @@ namespace PlatformHack
                     }
                 }
             }
-            Rectangle rect = new Rectangle(left, top, right - left, bottom - top);
-            return rect;
+            return new Rectangle(left, top, right - left, bottom - top);
         }
 
 

@@ -54,8 +54,7 @@ namespace PlatformHack
         private Vector2 GetLightningVector()
         {
             float angle = RandomBetween(0, (float)Math.PI / 4);
-            Vector2 certainDirectionVector = new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle));
-            return certainDirectionVector;
+            return new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle));
         }
 
         /// <summary>

@@ -33,8 +33,7 @@ namespace PlatformHack
         /// </summary>
         public cell(char c)
         {
-            char ch = c;
-            switch (ch)
+            switch (c)
             {
                 // Only '#' makes a wall; every other character, including a space, becomes open
                 // floor.

@@ -63,9 +63,7 @@ namespace PlatformHack
             int yB = rec.Y + rec.Height / 2;
             int yC = rec.Y + rec.Height;
 
-            Plane p = new Plane(new Vector3(centerX, yA, 0), new Vector3(centerX, yC, 0), new Vector3(centerX, yA, -1));
-
-            return p;
+            return new Plane(new Vector3(centerX, yA, 0), new Vector3(centerX, yC, 0), new Vector3(centerX, yA, -1));
         }
 	}
 }

@@ -254,8 +254,7 @@ namespace PlatformHack
         {
             // Positive Y points down on screen, so this constant is a downward pull that
             // subclasses add as an acceleration entry.
-            Vector2 gravVec = new Vector2(0, 200);
-            return gravVec;
+            return new Vector2(0, 200);
 
         }
 
