@@ -285,49 +285,49 @@ namespace PlatformHack
 
         public override void checkBulletAttack(Bullet b)
         {
-            Boolean b1 = false;
+            Boolean hit = false;
             foreach (BossPart part in BossPartList)
             {
 
                 if (part.partName == "Head")
                     if (part.checkBulletAttack(b))
                     {
-                        b1 = true;
+                        hit = true;
                         level.DespawnBullet(b, true);
                      }
 
             }
-            if (b1)
+            if (hit)
                 Hit(b.wepData.damage);
         }
         public override void checkMeleeAttack(MeleeWeapon m)
         {
-            Boolean b1 = false;
+            Boolean hit = false;
             foreach (BossPart part in BossPartList)
             {
                 if (part.partName == "Head")
                     if (part.checkMeleeAttack(m))
                     {
-                            b1 = true;
+                            hit = true;
                         }
             }
-            if (b1)
+            if (hit)
                 Hit(m.wepData.damage);
         }
 
         public override void checkPowerAttack(ParticleBeam beam)
         {
-            Boolean b1 = false;
+            Boolean hit = false;
             foreach (BossPart part in BossPartList)
             {
 
                 if (part.partName == "Head")
                     if (part.checkPowerAttack(beam))
                     {
-                        b1 = true;
+                        hit = true;
                     }
             }
-            if (b1)
+            if (hit)
                 Hit(beam.damage);
         }
 
