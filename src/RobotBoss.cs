@@ -256,28 +256,28 @@ namespace PlatformHack
         float GetJumpY()
         {
             
-            float i = ((actionTime - (float)actionTimer.TotalSeconds)/actionTime);
+            float progress = ((actionTime - (float)actionTimer.TotalSeconds)/actionTime);
             
             if (upJump)
             {
-                if (i < 0.5)
+                if (progress < 0.5)
                 {
-                    return MathHelper.Lerp(DownJumpY, UpJumpTopY, i * 2);
+                    return MathHelper.Lerp(DownJumpY, UpJumpTopY, progress * 2);
                 }
                 else
                 {
-                    return MathHelper.Lerp(UpJumpTopY, UpJumpY, (i - .5f) * 2);
+                    return MathHelper.Lerp(UpJumpTopY, UpJumpY, (progress - .5f) * 2);
                 }
             }
             else
             {
-                if (i < 0.5)
+                if (progress < 0.5)
                 {
-                    return MathHelper.Lerp(UpJumpY, DownJumpTopY, i * 2);
+                    return MathHelper.Lerp(UpJumpY, DownJumpTopY, progress * 2);
                 }
                 else
                 {
-                    return MathHelper.Lerp(UpJumpTopY, DownJumpY, (i - .5f) * 2);
+                    return MathHelper.Lerp(UpJumpTopY, DownJumpY, (progress - .5f) * 2);
                 }
             }
             
