@@ -110,8 +110,8 @@ namespace PlatformHack
 
         private void UpdateInactive(GameTime gt)
         {
-            float distan = Helper.getDistance(level.player.Position, Position);
-            if (distan < 720)
+            float distance = Helper.getDistance(level.player.Position, Position);
+            if (distance < 720)
             {
                 BossMode = Mode.Script;
             }
