@@ -348,34 +348,34 @@ namespace PlatformHack
         {
             // As with bullets, every part is tested and a single Hit is applied if any part was
             // struck.
-            bool Hit = false;
+            bool hit = false;
             foreach (BossPart bp in BossPartList)
             {
                 bool partHit = bp.checkMeleeAttack(m);
                 if (partHit)
                 {
-                    Hit = true;
+                    hit = true;
                 }
             }
 
-            if(Hit)
+            if(hit)
             this.Hit(m.wepData.damage);
         }
 
         public override void checkPowerAttack(ParticleBeam beam)
         {
             // Beam damage comes from the beam itself rather than from weapon data.
-            bool Hit = false;
+            bool hit = false;
             foreach (BossPart bp in BossPartList)
             {
                 bool partHit = bp.checkPowerAttack(beam);
                 if (partHit)
                 {
-                    Hit = true;
+                    hit = true;
                 }
             }
 
-            if(Hit)
+            if(hit)
             this.Hit(beam.damage);
             
         }
