@@ -27,7 +27,7 @@ namespace PlatformHack
         /// Separate from the lowercase moveSpeed set by setMoveSpeed; this constant is the fixed
         /// 200-pixel shove to the right that Hit applies.
         /// </summary>
-        private const float MoveSpeed = 200; //push back distance when hit
+        private const float PushBackDistance = 200; //push back distance when hit
 
        
 
@@ -304,7 +304,7 @@ namespace PlatformHack
                 // The shove to the right is skipped once the boss is at or beyond X = 1000.
                 if (position.X < 1000)
                 {
-                    position.X += MoveSpeed;
+                    position.X += PushBackDistance;
                 }
 
                 
