@@ -172,12 +172,12 @@ namespace PlatformHack
             }
         }
 
-        public virtual void Hit(GameTime gameTime, SpriteEffects left, int damage)
+        public virtual void Hit(GameTime gameTime, SpriteEffects flip, int damage)
 
         {
             if (this.enemyData.moveType != EnemyMoveType.NPC)
             {
-                if (left == SpriteEffects.FlipHorizontally)
+                if (flip == SpriteEffects.FlipHorizontally)
                 {
                     this.position.X += 10;
                 }

@@ -232,7 +232,7 @@ namespace PlatformHack
 			}
 			return dir;
 		}
-		public override void Hit(GameTime gameTime, SpriteEffects left, int damage)
+		public override void Hit(GameTime gameTime, SpriteEffects flip, int damage)
 		{
 			if (dying == false)
 			{
