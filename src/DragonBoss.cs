@@ -25,9 +25,9 @@ namespace PlatformHack
             hitPoints = TotalHitPoints;
             DeathTime = 8;
             VulTime = 4;
-            VulTimer = TimeSpan.FromSeconds((double)VulTime);
+            VulTimer = TimeSpan.FromSeconds(VulTime);
             ThrowTime = 1;
-            ThrowTimer = TimeSpan.FromSeconds((double)ThrowTime);
+            ThrowTimer = TimeSpan.FromSeconds(ThrowTime);
             cycleTime = 8;
             cycleTimer = TimeSpan.Zero;
             moveSpeed = 300;
@@ -75,7 +75,7 @@ namespace PlatformHack
             if (cycleTimer < TimeSpan.Zero)
             {
                 position = GetStartPosition();
-                cycleTimer = TimeSpan.FromSeconds((double)cycleTime);
+                cycleTimer = TimeSpan.FromSeconds(cycleTime);
             }
 
             switch (BossMode)
@@ -281,7 +281,7 @@ namespace PlatformHack
             }
             level.game.gameAudio.playSound("DragonDie");
             level.game.rumble.Rumble_BossKilled(level.game.gameInput.gamePlayerIndex);
-            DeathTimer = TimeSpan.FromSeconds((double)DeathTime);
+            DeathTimer = TimeSpan.FromSeconds(DeathTime);
         }
 
         private List<Vector2> getBreathCoords()

@@ -41,9 +41,9 @@ namespace PlatformHack
             hitAnimation = boss.level.game.TextureLoader.BossTexturesDic[partTexture].hitAnimation;
             dyingAnimation = boss.level.game.TextureLoader.BossTexturesDic[partTexture].dyingAnimation;
             deadAnimation = boss.level.game.TextureLoader.BossTexturesDic[partTexture].deadAnimation;
-            int width = (int)(idleAnimation.FrameWidth);
+            int width = idleAnimation.FrameWidth;
             int left = idleAnimation.FrameWidth - width;
-            int height = (int)(idleAnimation.FrameWidth);
+            int height = idleAnimation.FrameWidth;
             int top = idleAnimation.FrameHeight - height;
             localBounds = new Rectangle(left, top, width, height);
             sprite.PlayAnimation(idleAnimation);
@@ -251,7 +251,7 @@ namespace PlatformHack
 
         public override void Draw(GameTime gameTime, SpriteBatch spriteBatch, bool draw)
         {
-            SpriteEffects flip = (int)boss.direction > 0 ? SpriteEffects.FlipHorizontally : SpriteEffects.None;
+            SpriteEffects flip = boss.direction > 0 ? SpriteEffects.FlipHorizontally : SpriteEffects.None;
 
             if (draw)
             {

@@ -86,8 +86,8 @@ namespace PlatformHack
 
 					// 1. If the enemy will run into a wall, leap into the air;
 					// 2. Set the enemy's speed.
-					int leftTile = (int)Math.Floor((float)position.X / 64);
-					int topTile = (int)Math.Floor((float)position.Y / 48);
+					int leftTile = (int)Math.Floor(position.X / 64);
+					int topTile = (int)Math.Floor(position.Y / 48);
 
 					if (this.Level.GetCollision(leftTile + (int)direction, topTile - 1) == TileCollision.Impassable)
 					{
@@ -149,8 +149,8 @@ namespace PlatformHack
 
 						// 1. If the enemy will run into a wall, leap into the air;
 						// 2. Set the enemy's speed.
-						int leftTile = (int)Math.Floor((float)position.X / 64);
-						int topTile = (int)Math.Floor((float)position.Y / 48);
+						int leftTile = (int)Math.Floor(position.X / 64);
+						int topTile = (int)Math.Floor(position.Y / 48);
 
 						if (this.Level.GetCollision(leftTile + (int)direction, topTile - 1) == TileCollision.Impassable)
 						{

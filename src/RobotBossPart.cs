@@ -45,9 +45,9 @@ namespace PlatformHack
             deadAnimation = boss.level.game.TextureLoader.BossTexturesDic[partSetName].deadAnimation;
             
             // Calculate bounds within texture size.
-            int width = (int)(idleAnimation.FrameWidth);
+            int width = idleAnimation.FrameWidth;
             int left = (idleAnimation.FrameWidth - width);
-            int height = (int)(idleAnimation.FrameWidth);
+            int height = idleAnimation.FrameWidth;
             int top = idleAnimation.FrameHeight - height;
             localBounds = new Rectangle(left, top, width, height);
             sprite.PlayAnimation(idleAnimation);
