@@ -776,8 +776,8 @@ namespace PlatformHack
             float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
 
-            int x = (int)Math.Floor(position.X / 64f);
-            int y = (int)Math.Floor(position.Y / 48f);
+            int x = (int)Math.Floor(position.X / Tile.Width);
+            int y = (int)Math.Floor(position.Y / Tile.Height);
 
 
             if (isOnGround)

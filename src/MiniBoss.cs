@@ -86,8 +86,8 @@ namespace PlatformHack
 
 					// 1. If the enemy will run into a wall, leap into the air;
 					// 2. Set the enemy's speed.
-					int leftTile = (int)Math.Floor(position.X / 64);
-					int topTile = (int)Math.Floor(position.Y / 48);
+					int leftTile = (int)Math.Floor(position.X / Tile.Width);
+					int topTile = (int)Math.Floor(position.Y / Tile.Height);
 
 					if (this.Level.GetCollision(leftTile + (int)direction, topTile - 1) == TileCollision.Impassable)
 					{
@@ -101,7 +101,7 @@ namespace PlatformHack
 					}
 					else
 					{
-						velocity = new Vector2((int)direction * enemyData.moveSpeed, MathHelper.Clamp(velocity.Y + GravityAcceleration * elapsed, -600f, MaxFallSpeed));
+						velocity = new Vector2((int)direction * enemyData.moveSpeed, MathHelper.Clamp(velocity.Y + GravityAcceleration * elapsed, -MaxFallSpeed, MaxFallSpeed));
 					}
 					
 					
@@ -149,8 +149,8 @@ namespace PlatformHack
 
 						// 1. If the enemy will run into a wall, leap into the air;
 						// 2. Set the enemy's speed.
-						int leftTile = (int)Math.Floor(position.X / 64);
-						int topTile = (int)Math.Floor(position.Y / 48);
+						int leftTile = (int)Math.Floor(position.X / Tile.Width);
+						int topTile = (int)Math.Floor(position.Y / Tile.Height);
 
 						if (this.Level.GetCollision(leftTile + (int)direction, topTile - 1) == TileCollision.Impassable)
 						{
@@ -165,7 +165,7 @@ namespace PlatformHack
 						}
 						else
 						{
-							velocity = new Vector2((int)direction * enemyData.moveSpeed, MathHelper.Clamp(velocity.Y + GravityAcceleration * elapsed, -600f, MaxFallSpeed));
+							velocity = new Vector2((int)direction * enemyData.moveSpeed, MathHelper.Clamp(velocity.Y + GravityAcceleration * elapsed, -MaxFallSpeed, MaxFallSpeed));
 						}
 
 						animList.Add(EnemyAnimType.Run);
