@@ -340,12 +340,12 @@ namespace PlatformHack
                 // Damageable parts flash yellow while VulTimer is below a third of VulTime; with
                 // VulTime 9 that means under 3 seconds. Other damageable parts and attacking parts
                 // are tinted white, and the rest use the plain draw.
-                if (damageable && boss.VulTimer.TotalSeconds < ((boss.VulTime / 3) * 1))
+                if (damageable && boss.VulTimer.TotalSeconds < (boss.VulTime / 3))
                 {
                     // Draw Light Tint
                     sprite.DrawTint(gameTime, spriteBatch, boss.Position, spriteEffect, Color.Yellow);
                 }
-                else if (damageable && boss.VulTimer.TotalSeconds >= ((boss.VulTime / 3) * 1))
+                else if (damageable && boss.VulTimer.TotalSeconds >= (boss.VulTime / 3))
                 {
                     // Draw Normal
                     sprite.DrawTint(gameTime, spriteBatch, boss.Position, spriteEffect, Color.White);

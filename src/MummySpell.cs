@@ -55,7 +55,7 @@ namespace PlatformHack
 
             // The knockback is the travel velocity times 200; for example, a velocity of (150, 0)
             // launches the player with (30000, 0).
-            Level.player.Launch(vel * 200, 0.25f * 1f);
+            Level.player.Launch(vel * 200, 0.25f);
             Level.player.Hit(gameTime, wepData.damage, true);
             // The spell is despawned only after both the knockback and the damage have been
             // applied to the player.
