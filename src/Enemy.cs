@@ -624,7 +624,6 @@ namespace PlatformHack
 
             float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-            float distToPlayer = Math.Abs(playerVec.X - position.X);
 
             if (isOnGround)
             {
@@ -692,7 +691,6 @@ namespace PlatformHack
 
             float elapsed = (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-            float distToPlayer = Math.Abs(playerVec.X - position.X);
 
             if (isOnGround)
             {
@@ -792,7 +790,6 @@ namespace PlatformHack
                 this.velocity.Y -= 5000;
             }
             
-            float distToPlayer = Math.Abs(playerVec.X - position.X);
 
             if (isOnGround)
             {

@@ -57,7 +57,6 @@ namespace PlatformHack
                     isAttacking = true;
 
                     direction = playerVec + new Vector2(0, -50) - Position;
-                    Vector2 usablevec = direction;
 
                     if (DiveTimer > TimeSpan.Zero)
                     {
