@@ -149,10 +149,10 @@ namespace PlatformHack
         {
             // Get the bullet's bounding rectangle and find neighboring tiles.
             Rectangle bounds = this.BoundingRectangle;
-            int leftTile = (int)Math.Floor((float)bounds.Left / 64f);
-            int rightTile = (int)Math.Ceiling(((float)bounds.Right / 64f)) - 1;
-            int topTile = (int)Math.Floor((float)bounds.Top / 48f);
-            int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / 48f)) - 1;
+            int leftTile = (int)Math.Floor((float)bounds.Left / Tile.Width);
+            int rightTile = (int)Math.Ceiling(((float)bounds.Right / Tile.Width)) - 1;
+            int topTile = (int)Math.Floor((float)bounds.Top / Tile.Height);
+            int bottomTile = (int)Math.Ceiling(((float)bounds.Bottom / Tile.Height)) - 1;
 
             // For each potentially colliding tile,
             for (int y = topTile; y <= bottomTile; ++y)

@@ -52,7 +52,7 @@ namespace PlatformHack
             {
                 // Centred on position with a fixed radius, unlike the rectangle, which extends
                 // right and down from position.
-                return new Circle(this.position, 21.333334f);
+                return new Circle(this.position, Tile.Width / 3.0f);
             }
         }
         public Orb(Level lev, OrbTypes type, Vector2 position, Vector2 velocity, int xp)

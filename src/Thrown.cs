@@ -116,7 +116,7 @@ namespace PlatformHack
 
         public virtual void Update(GameTime gameTime)
         {
-            rotation += (float)(6.283185307179586 * gameTime.ElapsedGameTime.TotalSeconds);
+            rotation += (float)(Math.PI * 2 * gameTime.ElapsedGameTime.TotalSeconds);
             gravity.Y = MathHelper.Clamp(gravity.Y + GravityAcceleration * (float)gameTime.ElapsedGameTime.TotalSeconds, -MaxFallSpeed, MaxFallSpeed);
 
             vel += gravity;
