@@ -492,7 +492,7 @@ namespace PlatformHack
             {
                 GravityVector = new Vector2(0, 0);
                 PlayerVector = PlayerVector + DoJetPack();
-                PlayerVector.X = PlayerVector.X + MathHelper.Clamp(movement * 7000.0f * elapsed, -700, 700);
+                PlayerVector.X = PlayerVector.X + MathHelper.Clamp(movement * GameConstants.MoveAcceleration * elapsed, -GameConstants.MaxMoveSpeed, GameConstants.MaxMoveSpeed);
                 updateVelocities();
                 updatePosition(elapsed);
             }
@@ -523,7 +523,7 @@ namespace PlatformHack
                 setGravity(elapsed);
                 PlayerVector = PlayerVector + DoWallJump(PlayerVector.Y, gameTime);
                 PlayerVector.Y = DoJump(PlayerVector.Y, gameTime);
-                PlayerVector.X = PlayerVector.X + MathHelper.Clamp(movement * 7000.0f * elapsed, -700, 700);
+                PlayerVector.X = PlayerVector.X + MathHelper.Clamp(movement * GameConstants.MoveAcceleration * elapsed, -GameConstants.MaxMoveSpeed, GameConstants.MaxMoveSpeed);
                 updateVelocities();
                 updatePosition(elapsed);
             }
@@ -604,18 +604,18 @@ namespace PlatformHack
             float elapsed = (float)(gameTime.ElapsedGameTime.TotalSeconds);
             Vector2 previousPosition = Position;
             //Normal Acceleration Components
-            velocity.X += movement * 7000.0f * elapsed;
-            velocity.Y = MathHelper.Clamp(velocity.Y + 3500 * elapsed, -400, 400);
+            velocity.X += movement * GameConstants.MoveAcceleration * elapsed;
+            velocity.Y = MathHelper.Clamp(velocity.Y + GameConstants.GravityAcceleration * elapsed, -GameConstants.MaxFallSpeed, GameConstants.MaxFallSpeed);
             velocity.Y = DoJump(velocity.Y, gameTime);
             
             // Apply pseudo-drag horizontally.
             if (IsOnGround)
-                velocity.X *= 0.7f;
+                velocity.X *= GameConstants.GroundDragFactor;
             else
-                velocity.X *= 0.55f;
+                velocity.X *= GameConstants.AirDragFactor;
             
             // Prevent the player from running faster than his top speed.            
-            velocity.X = MathHelper.Clamp(velocity.X, -700, 700);
+            velocity.X = MathHelper.Clamp(velocity.X, -GameConstants.MaxMoveSpeed, GameConstants.MaxMoveSpeed);
 
             // Apply velocity.
             Position += velocity * elapsed;
@@ -635,7 +635,7 @@ namespace PlatformHack
         #region Physics
         private void setGravity(float elapsed)
         {
-            GravityVector.Y = MathHelper.Clamp(velocity.Y + 3500 * elapsed, -400, 400); 
+            GravityVector.Y = MathHelper.Clamp(velocity.Y + GameConstants.GravityAcceleration * elapsed, -GameConstants.MaxFallSpeed, GameConstants.MaxFallSpeed); 
         }
 
         private void updateVelocities()
@@ -725,7 +725,7 @@ namespace PlatformHack
                 if (TimeSpan.Zero < playerJumpStruct.jumpTimer && playerJumpStruct.jumpTimer <= System.TimeSpan.FromSeconds(playerJumpStruct.jumpTime))
                 {
                     GravityVector.Y = 0;
-                    VelocityY = -2000 * (1.0f - (float)Math.Pow((playerJumpStruct.jumpTime - playerJumpStruct.jumpTimer.TotalSeconds) / playerJumpStruct.jumpTime, .14));
+                    VelocityY = GameConstants.JumpLaunchVelocity * (1.0f - (float)Math.Pow((playerJumpStruct.jumpTime - playerJumpStruct.jumpTimer.TotalSeconds) / playerJumpStruct.jumpTime, .14));
                 }
             }
             return VelocityY;
@@ -746,10 +746,10 @@ namespace PlatformHack
                 }
                 
                 //Apply Normal Jump
-                if (0.0f < playerJumpStruct.jumpTime && playerJumpStruct.jumpTime <= 0.5f)
+                if (0.0f < playerJumpStruct.jumpTime && playerJumpStruct.jumpTime <= GameConstants.MaxJumpTime)
                 {
                     GravityVector.Y = 0;
-                    velocityY = -2000 * (1.0f - (float)Math.Pow(playerJumpStruct.jumpTime / 0.5f, .14));
+                    velocityY = GameConstants.JumpLaunchVelocity * (1.0f - (float)Math.Pow(playerJumpStruct.jumpTime / GameConstants.MaxJumpTime, .14));
                 }
                 else
                 {
@@ -960,7 +960,7 @@ namespace PlatformHack
             float movementAngle = (float)Math.Atan2(aim.Y, aim.X);
             if (movementAngle == 0 && flip != SpriteEffects.FlipHorizontally)
             {
-                movementAngle = 3.1415926535f;
+                movementAngle = MathHelper.Pi;
             }
             stickPosition = new Vector2((float)(position.X + radius * Math.Cos(movementAngle)), (float)(position.Y + radius * Math.Sin(movementAngle) * -1)); 
         }
