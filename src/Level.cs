@@ -1492,21 +1492,21 @@ namespace PlatformHack
             type = 1; // not going to work with the single-type for right now
             // The swing direction follows the facing: true unless the player sprite is flipped
             // horizontally.
-            bool swingType;
+            bool left;
             if (player.flip == SpriteEffects.FlipHorizontally)
             {
-                swingType = false;
+                left = false;
             }
             else
             {
-                swingType = true;
+                left = true;
             }
             
             // Only swords create a weapon; for any other type meleeWep keeps its previous value. A
             // new sword replaces any current one.
             switch(wep.wepType){
                 case WeaponTypes.sword:
-                    meleeWep = new Sword(this, ref player, swingType, type,wep);
+                    meleeWep = new Sword(this, ref player, left, type,wep);
                     break;
             }
         }

@@ -334,7 +334,7 @@ namespace PlatformHack
                 }
 
                 HeldRangedWep.shootDirection = shootDirection;
-                HeldRangedWep.PlayAnimation(this, PlayerAnimType.Shoot, playerInventory.getWeapon(false, playerExperience.level), false, getFlip());
+                HeldRangedWep.PlayAnimation(this, PlayerAnimType.Shoot, playerInventory.getWeapon(false, playerExperience.level), false, isFacingLeft());
             }
             else if (IsAlive && IsOnGround)
             {
@@ -528,8 +528,8 @@ namespace PlatformHack
                 updatePosition(elapsed);
             }
             
-            bool dieOnWater = false;
-            Collision.HandleCollisions(level, BoundingRectangle, ref position, ref previousBottom, ref isOnGround, ref dieOnWater, ref dieOnWater, ref dieOnWater);
+            bool ignoredFlag = false;
+            Collision.HandleCollisions(level, BoundingRectangle, ref position, ref previousBottom, ref isOnGround, ref ignoredFlag, ref ignoredFlag, ref ignoredFlag);
             
             // If the collision stopped us from moving, reset the velocity to zero.
             if (Position.X == previousPosition.X)
@@ -622,8 +622,8 @@ namespace PlatformHack
             Position = new Vector2((float)Math.Round(Position.X), (float)Math.Round(Position.Y));
             
             // Perform further collisions with the new bounds.
-            bool dieOnWater = false;
-            Collision.HandleCollisions(level, BoundingRectangle, ref position, ref previousBottom, ref isOnGround, ref dieOnWater, ref dieOnWater, ref dieOnWater);
+            bool ignoredFlag = false;
+            Collision.HandleCollisions(level, BoundingRectangle, ref position, ref previousBottom, ref isOnGround, ref ignoredFlag, ref ignoredFlag, ref ignoredFlag);
             //If the collision stopped us from moving, reset the velocity to zero.
             if (Position.X == previousPosition.X)
                 velocity.X = 0;
@@ -994,7 +994,7 @@ namespace PlatformHack
             return shootOffset;
         }
 
-        private bool getFlip()
+        private bool isFacingLeft()
         {
             if (this.flip == SpriteEffects.FlipHorizontally)
                 return false;
