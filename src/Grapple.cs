@@ -123,25 +123,25 @@ namespace PlatformHack
 
             float accel = 0.0f;
             float currentVel = initVel;
-            float currentAngle2 = Angle;
+            float currentAngle = Angle;
 
             SwingCurveStruct curveStruct = new SwingCurveStruct();
             curveStruct.XCurve = new Curve();
             curveStruct.YCurve = new Curve();
 
             // Setting up start curve position
-            curveStruct = addCurvePosition(curveStruct, 0.0f, origin, ropeLen, currentAngle2);
+            curveStruct = addCurvePosition(curveStruct, 0.0f, origin, ropeLen, currentAngle);
 
             for (float time = 0.0f; time < 20f; time += 0.1f)
             {
                 accel = -(GravityAcceleration / ropeLen) *
-                        (float)Math.Sin(currentAngle2 + ((float)Math.PI / 2));
+                        (float)Math.Sin(currentAngle + ((float)Math.PI / 2));
 
                 currentVel += accel * (float)(0.1f);
 
-                currentAngle2 += currentVel * (float)(0.1f);
+                currentAngle += currentVel * (float)(0.1f);
 
-                curveStruct = addCurvePosition(curveStruct, time + 0.1f, origin, ropeLen, currentAngle2);
+                curveStruct = addCurvePosition(curveStruct, time + 0.1f, origin, ropeLen, currentAngle);
             }
 
             return curveStruct;

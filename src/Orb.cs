@@ -192,14 +192,14 @@ namespace PlatformHack
 
             // Base XP for an enemy in the current world at the player's level, used as each orb's
             // value unless reshaped below.
-            int xpTemp = Experience.getEnemyXP(lev.game.currentWorld, lev.player.playerExperience.level);
+            int orbXP = Experience.getEnemyXP(lev.game.currentWorld, lev.player.playerExperience.level);
 
             // A request for one orb becomes one orb per XP point, each worth 1, e.g. base XP 7
             // yields 7 orbs of 1.
             if (num == 1)
             {
-                num = xpTemp;
-                xpTemp = 1;
+                num = orbXP;
+                orbXP = 1;
 
             }
 
@@ -209,16 +209,16 @@ namespace PlatformHack
             int remainder = 0;
             if (num > 10)
             {
-                int num2 = num / 10;
-                remainder = (num % 10) * xpTemp;
-                xpTemp = xpTemp * num2;
+                int valueMultiplier = num / 10;
+                remainder = (num % 10) * orbXP;
+                orbXP = orbXP * valueMultiplier;
                 num = 10;
             }
 
             for (int i = 0; i < num; i++)
             {
 
-                orbs.Add(new Orb(lev, OrbTypes.XP, position, getScatterVelocity(position, lev.r), i == 0 ? xpTemp + remainder : xpTemp));
+                orbs.Add(new Orb(lev, OrbTypes.XP, position, getScatterVelocity(position, lev.r), i == 0 ? orbXP + remainder : orbXP));
 
             }
             return orbs;

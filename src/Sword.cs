@@ -16,21 +16,21 @@ namespace PlatformHack
 
         public void LoadContent() 
         {
-            string sworddash = "";
+            string textureKey = "";
             if (p.playerPowers.powerSword)
-                sworddash = "Sword2";
+                textureKey = "Sword2";
             else
-                sworddash = "Sword";
+                textureKey = "Sword";
 
-            wepTexture = this.Level.game.TextureLoader.WepTextureDic[sworddash].WepTexture1;
+            wepTexture = this.Level.game.TextureLoader.WepTextureDic[textureKey].WepTexture1;
             
-            RedPixel = this.Level.game.TextureLoader.WepTextureDic[sworddash].WhitePixelTexture;
+            RedPixel = this.Level.game.TextureLoader.WepTextureDic[textureKey].WhitePixelTexture;
             origin = new Vector2(wepTexture.Width / 2, wepTexture.Height / 2);
             wepTextureData = new Color[wepTexture.Width * wepTexture.Height];
             wepTexture.GetData<Color>(wepTextureData);
-            swing1Animation = this.Level.game.TextureLoader.WepTextureDic[sworddash].WepAnimation1;
-            swing2Animation = this.Level.game.TextureLoader.WepTextureDic[sworddash].WepAnimation2;
-            swing3Animation = this.Level.game.TextureLoader.WepTextureDic[sworddash].WepAnimation3;
+            swing1Animation = this.Level.game.TextureLoader.WepTextureDic[textureKey].WepAnimation1;
+            swing2Animation = this.Level.game.TextureLoader.WepTextureDic[textureKey].WepAnimation2;
+            swing3Animation = this.Level.game.TextureLoader.WepTextureDic[textureKey].WepAnimation3;
 
             swing1Animation.FrameTime = wepData.swingTime / 4;
 

@@ -80,7 +80,7 @@ namespace PlatformHack
         /// <returns>An array of booleans describing the walls of the non-passable Tile</returns>
         private static bool[] getEdgeTileArray(Tile[,] map, int x, int y)
         {
-            bool[] tempEdge = {
+            bool[] edgeArray = {
                                   getTileType(map, x, y-1),//up
                                   getTileType(map, x+1, y-1),//upright
                                   getTileType(map, x+1, y),//right
@@ -90,7 +90,7 @@ namespace PlatformHack
                                   getTileType(map, x-1, y),//left
                                   getTileType(map, x-1, y-1) //upleft
                               };
-            return tempEdge;
+            return edgeArray;
         }
         
         /// <summary>

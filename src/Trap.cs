@@ -108,72 +108,72 @@ namespace PlatformHack
         // Spinning blade trap texture
         private Texture2D LoadSpinTrap()
         {
-            Texture2D temp;
+            Texture2D texture;
             switch (level.game.currentWorld)
             {
                 case GameWorlds.Forest1:
-                    temp = level.Content.Load<Texture2D>("Tiles/Forest1/SpinTrap");
-                    beam = new CollisionBeam(Position, Position + new Vector2(temp.Width / 2, 0));
+                    texture = level.Content.Load<Texture2D>("Tiles/Forest1/SpinTrap");
+                    beam = new CollisionBeam(Position, Position + new Vector2(texture.Width / 2, 0));
                     damage = 10;
                     break;
                 case GameWorlds.Forest2:
-                    temp = level.Content.Load<Texture2D>("Tiles/Forest2/SpinTrap");
-                    beam = new CollisionBeam(Position, Position + new Vector2(temp.Width / 2, 0));
+                    texture = level.Content.Load<Texture2D>("Tiles/Forest2/SpinTrap");
+                    beam = new CollisionBeam(Position, Position + new Vector2(texture.Width / 2, 0));
                     damage = 50;
                     break;
                 case GameWorlds.Mountain:
-                    temp = level.Content.Load<Texture2D>("Tiles/Mountain/SpinTrap");
-                    beam = new CollisionBeam(Position, Position + new Vector2(temp.Width / 2, 0));
+                    texture = level.Content.Load<Texture2D>("Tiles/Mountain/SpinTrap");
+                    beam = new CollisionBeam(Position, Position + new Vector2(texture.Width / 2, 0));
                     damage = 100;
                     break;
                 case GameWorlds.Desert:
-                    temp = level.Content.Load<Texture2D>("Tiles/Desert/SpinTrap");
-                    beam = new CollisionBeam(Position, Position + new Vector2(temp.Width / 2, 0));
+                    texture = level.Content.Load<Texture2D>("Tiles/Desert/SpinTrap");
+                    beam = new CollisionBeam(Position, Position + new Vector2(texture.Width / 2, 0));
                     damage = 200;
                     break;
                 case GameWorlds.Wasteland:
-                    temp = level.Content.Load<Texture2D>("Tiles/Wasteland/SpinTrap");
-                    beam = new CollisionBeam(Position, Position + new Vector2(temp.Width / 2, 0));
+                    texture = level.Content.Load<Texture2D>("Tiles/Wasteland/SpinTrap");
+                    beam = new CollisionBeam(Position, Position + new Vector2(texture.Width / 2, 0));
                     damage = 400;
                     break;
                 default:
-                    temp = level.Content.Load<Texture2D>("Tiles/Forest1/SpinTrap");
+                    texture = level.Content.Load<Texture2D>("Tiles/Forest1/SpinTrap");
                     break;
             }
-            return temp;
+            return texture;
         }
 
         // Block trap texture
         private Texture2D LoadBlockTrap()
         {
-            Texture2D temp;
+            Texture2D texture;
             switch (level.game.currentWorld)
             {
                 case GameWorlds.Forest1:
-                    temp = level.Content.Load<Texture2D>("Tiles/Forest1/BlockTrap");
+                    texture = level.Content.Load<Texture2D>("Tiles/Forest1/BlockTrap");
                     damage = 20;
                     break;
                 case GameWorlds.Forest2:
-                    temp = level.Content.Load<Texture2D>("Tiles/Forest2/BlockTrap");
+                    texture = level.Content.Load<Texture2D>("Tiles/Forest2/BlockTrap");
                     damage = 75;
                     break;
                 case GameWorlds.Mountain:
-                    temp = level.Content.Load<Texture2D>("Tiles/Mountain/BlockTrap");
+                    texture = level.Content.Load<Texture2D>("Tiles/Mountain/BlockTrap");
                     damage = 150;
                     break;
                 case GameWorlds.Desert:
-                    temp = level.Content.Load<Texture2D>("Tiles/Desert/BlockTrap");
+                    texture = level.Content.Load<Texture2D>("Tiles/Desert/BlockTrap");
                     damage = 300;
                     break;
                 case GameWorlds.Wasteland:
-                    temp = level.Content.Load<Texture2D>("Tiles/Wasteland/BlockTrap");
+                    texture = level.Content.Load<Texture2D>("Tiles/Wasteland/BlockTrap");
                     damage = 500;
                     break;
                 default:
-                    temp = level.Content.Load<Texture2D>("Tiles/Forest1/BlockTrap");
+                    texture = level.Content.Load<Texture2D>("Tiles/Forest1/BlockTrap");
                     break;
             }
-            return temp;
+            return texture;
         }
 
         // Determines the update separate for each trap
