@@ -178,7 +178,6 @@ namespace PlatformHack
 
         public void Draw(GameTime gameTime, SpriteBatch spriteBatch)
         {
-            Texture2D whitePixel = this.Level.game.TextureLoader.WhitePixelTexture;
             if (isPlayers)
             {
                 spriteBatch.Draw(texture, Position, null, Color.Red, rotation, origin, 1.0f, SpriteEffects.None, 0);

@@ -61,11 +61,9 @@ namespace PlatformHack
         private void SetCirclePoints()
         {
             CirclePoints = new List<Vector2>();
-            Vector2 tempPoints;
             for (float i = 0; i < 2 * Math.PI; i += .5f * (float)Math.PI / 10)
             {
-                tempPoints = new Vector2((float)(radius * Math.Cos(i)), (float)(radius * (Math.Sin(i) * -1.0)));
-                CirclePoints.Add(tempPoints);
+                CirclePoints.Add(new Vector2((float)(radius * Math.Cos(i)), (float)(radius * (Math.Sin(i) * -1.0))));
             }
         }
 
@@ -74,7 +72,6 @@ namespace PlatformHack
             radians += .5f * (float)Math.PI / 10;
             if (radians > 2 * Math.PI)
                 radians = 0;
-            Vector2 vec = lev.player.Position;
         }
 
         public void Draw(GameTime gameTime, SpriteBatch spriteBatch)

@@ -137,9 +137,9 @@ namespace PlatformHack
                 accel = -(GravityAcceleration / ropeLen) *
                         (float)Math.Sin(currentAngle + ((float)Math.PI / 2));
 
-                currentVel += accel * (float)(0.1f);
+                currentVel += accel * 0.1f;
 
-                currentAngle += currentVel * (float)(0.1f);
+                currentAngle += currentVel * 0.1f;
 
                 curveStruct = addCurvePosition(curveStruct, time + 0.1f, origin, ropeLen, currentAngle);
             }

@@ -265,14 +265,13 @@ this.p = p;
                     if (wep.wepType == WeaponTypes.shotgun || wep.wepType == WeaponTypes.auto ||
                         wep.wepType == WeaponTypes.pistol)
                     {
-                        bool answer = false;
                         float rot = (float)Math.Atan2(this.shootDirection.Y, this.shootDirection.X);
 
                         rot = (float)((180 / Math.PI) * rot * -1);
                         if (rot > 90)
                             rot -= 90;
 
-                        rotateCurve = Helper.getCurve(new[]{rot }, answer);
+                        rotateCurve = Helper.getCurve(new[]{rot }, false);
 
                     }
 

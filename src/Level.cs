@@ -1703,12 +1703,11 @@ namespace PlatformHack
 
                 foreach (ExitTile e in exitTiles)
                 {
-                    ExitTile temp = e;
                     // The origin is the texture's horizontal centre at three quarters of its
                     // height, so the exit point lies a quarter of the texture's height above its
                     // bottom: a 64-pixel texture gets origin y 48.
-                    Vector2 origin = new Vector2(temp.texture.Width / 2, temp.texture.Height - (temp.texture.Height / 4));
-                    spriteBatch.Draw(temp.texture, new Vector2(temp.exitPoint.X, temp.exitPoint.Y), null,
+                    Vector2 origin = new Vector2(e.texture.Width / 2, e.texture.Height - (e.texture.Height / 4));
+                    spriteBatch.Draw(e.texture, new Vector2(e.exitPoint.X, e.exitPoint.Y), null,
                              Color.White, 0.0f, origin, 1.0f, SpriteEffects.None, 0.0f);
                 }
                 foreach (Enemy e in enemies)
@@ -1732,27 +1731,23 @@ namespace PlatformHack
                 // draw player bullets
                 foreach (Bullet b in playerBullets)
                 {
-                    Bullet temp = b;
-                    temp.Draw(gameTime, spriteBatch);
+                    b.Draw(gameTime, spriteBatch);
                 }
 
                 // draw enemy bullets
                 foreach (Bullet b in enemyBullets)
                 {
-                    Bullet temp = b;
-                    temp.Draw(gameTime, spriteBatch);
+                    b.Draw(gameTime, spriteBatch);
                 }
 
                 foreach (Thrown t in playerThrown)
                 {
-                    Thrown temp = t;
-                    temp.Draw(gameTime, spriteBatch);
+                    t.Draw(gameTime, spriteBatch);
                 }
 
                 foreach (Thrown t in enemyThrown)
                 {
-                    Thrown temp = t;
-                    temp.Draw(gameTime, spriteBatch);
+                    t.Draw(gameTime, spriteBatch);
                 }
 
                 foreach (Nest n in nestList)
