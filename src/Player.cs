@@ -184,7 +184,7 @@ namespace PlatformHack
             // Calculate bounds within texture size.
             int width = (int)(idleAnimation.FrameWidth * 0.5);
             int left = (idleAnimation.FrameWidth - width) / 2;
-            int height = (int)idleAnimation.FrameWidth;
+            int height = idleAnimation.FrameWidth;
             int top = idleAnimation.FrameHeight - height;
             localBounds = new Rectangle(left, top, width, height);
 
