@@ -11,16 +11,16 @@ namespace PlatformHack
     public class ButtonMap
     {
         public string Name;
-        public Keys K;
-        public Buttons B;
+        public Keys Key;
+        public Buttons Button;
         public bool isPressed;
         public bool isNewPress;
 
         public ButtonMap(string name, Keys k, Buttons b)
         {
             Name = name;
-            K = k;
-            B = b;
+            Key = k;
+            Button = b;
         }
 
         public void NewPress(GameTime gameTime)

@@ -118,22 +118,22 @@ namespace PlatformHack
                 updateButton(UseButton, GT);
             }
         }
-        public void updateButton(ButtonMap butt, GameTime GT)
+        public void updateButton(ButtonMap button, GameTime GT)
         {
             // One device starting a press wins over the other still being held, so pressing Space
             // while A is already down still reports a new press. The button releases only when
             // neither is down.
-            if (IsNewButtonPress(butt.B) || IsNewKeyPress(butt.K))
+            if (IsNewButtonPress(button.Button) || IsNewKeyPress(button.Key))
             {
-                butt.NewPress(GT);
+                button.NewPress(GT);
             }
-            else if (currentGamePadState.IsButtonDown(butt.B) || currentKeyboardState.IsKeyDown(butt.K))
+            else if (currentGamePadState.IsButtonDown(button.Button) || currentKeyboardState.IsKeyDown(button.Key))
             {
-                butt.Press(GT);
+                button.Press(GT);
             }
             else
             {
-                butt.Release(GT);
+                button.Release(GT);
             }
         }
         public bool IsNewKeyPress(Keys key)
