@@ -45,7 +45,7 @@ namespace PlatformHack
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             SpriteFont font = ScreenManager.Font;
 
-            Vector2 viewportSize = new Vector2(350, 700);
+            Vector2 position = new Vector2(350, 700);
             Vector2 origin = new Vector2(0, (float)(font.LineSpacing / 2));
             
             spriteBatch.Begin();
@@ -58,7 +58,7 @@ namespace PlatformHack
 
             //calculate where to move strings
             int creditOffset = (int)Math.Round(((scrollTime - scrollTimer.TotalSeconds) / scrollTime) * creditHeight);
-            viewportSize.Y -= creditOffset;
+            position.Y -= creditOffset;
 
             //draw strings
             if (ScreenState == ScreenState.Active)
@@ -68,13 +68,13 @@ namespace PlatformHack
                     if (creditString == "[Game Logo]")
                     {
                         Texture2D logo = game.TextureLoader.MenuTextures.LogoSmall;
-                        spriteBatch.Draw(logo, viewportSize, null, Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0);
-                        viewportSize += new Vector2(0, logo.Height + 10);
+                        spriteBatch.Draw(logo, position, null, Color.White, 0, new Vector2(0, 0), 1, SpriteEffects.None, 0);
+                        position += new Vector2(0, logo.Height + 10);
                     }
                     else
                     {
-                        DrawPrimitives.DrawShadowedString(spriteBatch, font, creditString, viewportSize, Color.White, Color.Black, origin, 1);
-                        viewportSize += new Vector2(0, ScreenManager.Font.LineSpacing);
+                        DrawPrimitives.DrawShadowedString(spriteBatch, font, creditString, position, Color.White, Color.Black, origin, 1);
+                        position += new Vector2(0, ScreenManager.Font.LineSpacing);
                     }
                 }
             }

@@ -138,11 +138,11 @@ namespace PlatformHack
         {
             if (game.thisSaveGameList.GetSavedGameData(gameIndex).enabled)
             {
-                MessageBoxScreen confirmNewGameMessageBox = new MessageBoxScreen("Are you sure you want to delete this saved game?");
+                MessageBoxScreen confirmDeleteMessageBox = new MessageBoxScreen("Are you sure you want to delete this saved game?");
 
-                confirmNewGameMessageBox.Accepted += ConfirmDelete;
+                confirmDeleteMessageBox.Accepted += ConfirmDelete;
 
-                ScreenManager.AddScreen(confirmNewGameMessageBox, playerIndex);
+                ScreenManager.AddScreen(confirmDeleteMessageBox, playerIndex);
             }
         }
         

@@ -145,115 +145,115 @@ namespace PlatformHack
             // Vertical offset from pictureTopCorner for the left column. Fixed steps follow the
             // title and subtext, and each later row advances by its font's LineSpacing so rows do
             // not overlap.
-            float acc = 0;
+            float leftOffset = 0;
             //Title
             DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.HugeSteampunk, title, pictureTopCorner, Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-            acc+=100;
+            leftOffset+=100;
 
-            DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, subtext, pictureTopCorner + new Vector2(0, acc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-            acc += 75;
-            int thisBattle;
+            DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, subtext, pictureTopCorner + new Vector2(0, leftOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+            leftOffset += 75;
+            int enemiesKilled;
             if (levelIndex == 999)
             {
-                thisBattle = game.thisSaveGameData.playerExperience.enemiesKilled;
+                enemiesKilled = game.thisSaveGameData.playerExperience.enemiesKilled;
             }
             else
             {
                 // A level's kills are the player's running count minus the count stored in the
                 // save data; 57 running and 40 saved shows 17.
-                thisBattle = game.currentLevel.player.playerExperience.enemiesKilled - game.thisSaveGameData.playerExperience.enemiesKilled;
+                enemiesKilled = game.currentLevel.player.playerExperience.enemiesKilled - game.thisSaveGameData.playerExperience.enemiesKilled;
             }
-            DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, "Enemies Killed", pictureTopCorner + new Vector2(0, acc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-            acc += ScreenManager.LargeSteampunk.LineSpacing;
-            DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, thisBattle.ToString(), pictureTopCorner + new Vector2(0, acc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-            acc += ScreenManager.MediumGothic.LineSpacing;
+            DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, "Enemies Killed", pictureTopCorner + new Vector2(0, leftOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+            leftOffset += ScreenManager.LargeSteampunk.LineSpacing;
+            DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, enemiesKilled.ToString(), pictureTopCorner + new Vector2(0, leftOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+            leftOffset += ScreenManager.MediumGothic.LineSpacing;
 
             // Vertical offset in the right column, which only the whole-game view uses. Each
             // defeated boss adds a fixed 25 pixels, so bosses not yet killed leave no gap.
-            float nc;
+            float rightOffset;
             if (levelIndex == 999)
             {
-                nc = 0;
-                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, "Trophy Kills", rightSide + new Vector2(0, nc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-                nc += ScreenManager.LargeSteampunk.LineSpacing;
+                rightOffset = 0;
+                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, "Trophy Kills", rightSide + new Vector2(0, rightOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+                rightOffset += ScreenManager.LargeSteampunk.LineSpacing;
                 if (game.thisSaveGameData.BanditDead)
                 {
-                    DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, "Boris the Bandit", rightSide + new Vector2(0, nc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-                    nc += 25;
+                    DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, "Boris the Bandit", rightSide + new Vector2(0, rightOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+                    rightOffset += 25;
                 }
                 if (game.thisSaveGameData.SpiderDead)
                 {
-                    DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, "Arachnae the Spider Queen", rightSide + new Vector2(0, nc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-                    nc += 25;
+                    DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, "Arachnae the Spider Queen", rightSide + new Vector2(0, rightOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+                    rightOffset += 25;
                 }
                 if (game.thisSaveGameData.DragonDead)
                 {
-                    DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, "Draxis the Dragon", rightSide + new Vector2(0, nc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-                    nc += 25;
+                    DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, "Draxis the Dragon", rightSide + new Vector2(0, rightOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+                    rightOffset += 25;
                 }
                 if (game.thisSaveGameData.MummyDead)
                 {
-                    DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, "Ramsees the Eighth", rightSide + new Vector2(0, nc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-                    nc += 25;
+                    DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, "Ramsees the Eighth", rightSide + new Vector2(0, rightOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+                    rightOffset += 25;
                 }
                 if (game.thisSaveGameData.RobotDead)
                 {
-                    DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, "Sam the Old Man", rightSide + new Vector2(0, nc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-                    nc += 25;
+                    DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, "Sam the Old Man", rightSide + new Vector2(0, rightOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+                    rightOffset += 25;
                 }
             }
             else
             {
-                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, "Bosses Defeated", pictureTopCorner + new Vector2(0, acc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-                acc += ScreenManager.LargeSteampunk.LineSpacing;
+                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, "Bosses Defeated", pictureTopCorner + new Vector2(0, leftOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+                leftOffset += ScreenManager.LargeSteampunk.LineSpacing;
                 // GetBossName returns an empty string on levels without a boss, so the heading is
                 // still drawn with a blank row beneath it.
-                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, GetBossName(), pictureTopCorner + new Vector2(0, acc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-                acc += ScreenManager.MediumGothic.LineSpacing;
+                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, GetBossName(), pictureTopCorner + new Vector2(0, leftOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+                leftOffset += ScreenManager.MediumGothic.LineSpacing;
             }
 
 
 
 
-            string ourTime;
+            string timePlayed;
             if (levelIndex == 999)
             {
                 // Whole-game time comes already formatted from the save data, while a single
                 // level's playedSeconds is formatted by GetTimeString.
-                ourTime = game.thisSaveGameData.playerExperience.getTimePlayedLong();
+                timePlayed = game.thisSaveGameData.playerExperience.getTimePlayedLong();
             }
             else
             {
-                ourTime = GetTimeString(game.currentLevel.playedSeconds);
+                timePlayed = GetTimeString(game.currentLevel.playedSeconds);
             }
-            DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, "Time Played", pictureTopCorner + new Vector2(0, acc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-            acc += ScreenManager.LargeSteampunk.LineSpacing;
-            DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, ourTime, pictureTopCorner + new Vector2(0, acc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-            acc += ScreenManager.MediumGothic.LineSpacing;
+            DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, "Time Played", pictureTopCorner + new Vector2(0, leftOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+            leftOffset += ScreenManager.LargeSteampunk.LineSpacing;
+            DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, timePlayed, pictureTopCorner + new Vector2(0, leftOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+            leftOffset += ScreenManager.MediumGothic.LineSpacing;
             if (levelIndex == 999)
             {
-                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, "Treasure Chests", pictureTopCorner + new Vector2(0, acc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-                acc += ScreenManager.LargeSteampunk.LineSpacing;
+                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, "Treasure Chests", pictureTopCorner + new Vector2(0, leftOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+                leftOffset += ScreenManager.LargeSteampunk.LineSpacing;
                 // The chest count comes from the current player's inventory in both views and is
                 // shown against a fixed total of 20.
-                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, game.currentLevel.player.playerInventory.GetNumberChest() + " / 20", pictureTopCorner + new Vector2(0, acc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-                acc += ScreenManager.MediumGothic.LineSpacing;
-                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, "Game Complete", pictureTopCorner + new Vector2(0, acc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-                acc += ScreenManager.LargeSteampunk.LineSpacing;
-                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, game.thisSaveGameData.GetGameComplete().ToString() + "%", pictureTopCorner + new Vector2(0, acc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-                acc += ScreenManager.MediumGothic.LineSpacing;
+                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, game.currentLevel.player.playerInventory.GetNumberChest() + " / 20", pictureTopCorner + new Vector2(0, leftOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+                leftOffset += ScreenManager.MediumGothic.LineSpacing;
+                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, "Game Complete", pictureTopCorner + new Vector2(0, leftOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+                leftOffset += ScreenManager.LargeSteampunk.LineSpacing;
+                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, game.thisSaveGameData.GetGameComplete().ToString() + "%", pictureTopCorner + new Vector2(0, leftOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+                leftOffset += ScreenManager.MediumGothic.LineSpacing;
 
             }
             else
             {
-                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, "Treasures Found", pictureTopCorner + new Vector2(0, acc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-                acc += ScreenManager.LargeSteampunk.LineSpacing;
+                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, "Treasures Found", pictureTopCorner + new Vector2(0, leftOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+                leftOffset += ScreenManager.LargeSteampunk.LineSpacing;
                 // Names the current level's treasure if its chest was collected, else "None"; the
                 // count line follows either way.
-                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, GetChestName(), pictureTopCorner + new Vector2(0, acc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-                acc += ScreenManager.MediumGothic.LineSpacing;
-                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, game.currentLevel.player.playerInventory.GetNumberChest() + " / 20", pictureTopCorner + new Vector2(0, acc), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
-                acc += ScreenManager.MediumGothic.LineSpacing;
+                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, GetChestName(), pictureTopCorner + new Vector2(0, leftOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+                leftOffset += ScreenManager.MediumGothic.LineSpacing;
+                DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.MediumGothic, game.currentLevel.player.playerInventory.GetNumberChest() + " / 20", pictureTopCorner + new Vector2(0, leftOffset), Color.Black, Color.White, new Vector2(0, 0), 1.0f);
+                leftOffset += ScreenManager.MediumGothic.LineSpacing;
             }
             spriteBatch.End();
         }

@@ -10,10 +10,10 @@ namespace PlatformHack
         public LoadLevelScreen(PlatformerGame game) : base("Select Level", game)
         {
             //Create entries for each level
-            MenuEntry level0          = new MenuEntry("1 - Into the Woods");
-            MenuEntry level1          = new MenuEntry("2 - Bandit Forest I");
-            MenuEntry level2          = new MenuEntry("3 - Bandit Forest II");
-            MenuEntry level3          = new MenuEntry("4 - Bandit Lord");
+            MenuEntry level1          = new MenuEntry("1 - Into the Woods");
+            MenuEntry level2          = new MenuEntry("2 - Bandit Forest I");
+            MenuEntry level3          = new MenuEntry("3 - Bandit Forest II");
+            MenuEntry level4          = new MenuEntry("4 - Bandit Lord");
             MenuEntry level5          = new MenuEntry("5 - Arachnid Forest I");
             MenuEntry level6          = new MenuEntry("6 - Arachnid Forest II");
             MenuEntry level7      = new MenuEntry("7 - Learn to Swing");
@@ -21,10 +21,10 @@ namespace PlatformHack
             MenuEntry level9         = new MenuEntry("9 - Queen of Spiders");
             MenuEntry back            = new MenuEntry("Back");
             //Add methods to be called on entry of level.
-            level0.Selected          += TestLevelSelected;
             level1.Selected          += TestLevelSelected;
             level2.Selected          += TestLevelSelected;
             level3.Selected          += TestLevelSelected;
+            level4.Selected          += TestLevelSelected;
             level5.Selected          += TestLevelSelected;
             level6.Selected          += TestLevelSelected;
             level7.Selected     += TestLevelSelected;
@@ -35,10 +35,10 @@ namespace PlatformHack
 
             //Add buttons to menu
             this.MenuEntries.Add(back);
-            this.MenuEntries.Add(level0);
             this.MenuEntries.Add(level1);
             this.MenuEntries.Add(level2);
             this.MenuEntries.Add(level3);
+            this.MenuEntries.Add(level4);
             this.MenuEntries.Add(level5);
             this.MenuEntries.Add(level6);
             this.MenuEntries.Add(level7);
@@ -48,11 +48,11 @@ namespace PlatformHack
 
         private void TestLevelSelected(object sender, PlayerIndexEventArgs e)
         {
-            MenuEntry me = (MenuEntry)sender;
+            MenuEntry menuEntry = (MenuEntry)sender;
 
             LoadingScreen.Load(ScreenManager, true, e.PlayerIndex, game, new GameplayScreen(game));
             game.gameInput.gamePlayerIndex = e.PlayerIndex;
-            string temp = me.Text.Substring(0, 1);
+            string temp = menuEntry.Text.Substring(0, 1);
             game.TestGame(Int32.Parse(temp));
         }
 

@@ -56,20 +56,20 @@ namespace PlatformHack
                 spriteBatch.GraphicsDevice.Viewport.Bounds.Center.Y);
 
             // get the title of the level based on the level index
-            string level = Level.GetLevelName(game.levelIndex);
+            string levelName = Level.GetLevelName(game.levelIndex);
 
 
             // title measurement
-            Vector2 size = ScreenManager.HugeSteampunk.MeasureString(level);
-            // safe area for title
-            Vector2 safeArea = new Vector2(size.X / 2, size.Y / 2);
+            Vector2 size = ScreenManager.HugeSteampunk.MeasureString(levelName);
+            // centre of the title, used as its origin
+            Vector2 titleOrigin = new Vector2(size.X / 2, size.Y / 2);
 
             Color titleColor = new Color(217, 150, 54);
 
 
             spriteBatch.Begin();
             //draw title
-            DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.HugeSteampunk, Level.GetLevelName(game.levelIndex), position, Color.White, titleColor, safeArea, 1);
+            DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.HugeSteampunk, Level.GetLevelName(game.levelIndex), position, Color.White, titleColor, titleOrigin, 1);
             spriteBatch.End();
         }
     }
