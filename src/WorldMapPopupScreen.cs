@@ -321,16 +321,16 @@ namespace PlatformHack
             Color steampunkOrange = new Color(217, 150, 54);
 
             Vector2 center = new Vector2(spriteBatch.GraphicsDevice.Viewport.Bounds.Center.X, spriteBatch.GraphicsDevice.Viewport.Bounds.Center.Y);
-            Vector2 TopLeft = new Vector2(game.TextureLoader.HUDTextures.SelectPopupBG.Width / 2, game.TextureLoader.HUDTextures.SelectPopupBG.Height / 2);
-            Vector2 newLoc = new Vector2(center.X - TopLeft.X, center.Y - TopLeft.Y);
+            Vector2 popupOrigin = new Vector2(game.TextureLoader.HUDTextures.SelectPopupBG.Width / 2, game.TextureLoader.HUDTextures.SelectPopupBG.Height / 2);
+            Vector2 popupTopLeft = new Vector2(center.X - popupOrigin.X, center.Y - popupOrigin.Y);
             
-            spriteBatch.Draw(game.TextureLoader.HUDTextures.SelectPopupBG, center, null, Color.White, 0f, TopLeft, 1f, SpriteEffects.None, 0f);
+            spriteBatch.Draw(game.TextureLoader.HUDTextures.SelectPopupBG, center, null, Color.White, 0f, popupOrigin, 1f, SpriteEffects.None, 0f);
 
             Rectangle origMapSize = new Rectangle(140, 60, 1000, 600);
             spriteBatch.Draw(BackgroundMap, new Vector2(140, 60), origMapSize, Color.White, 0f, new Vector2(0,0), 1f, SpriteEffects.None, 0f);
             string title = "World Map";
-            Vector2 titleS = ScreenManager.LargeSteampunk.MeasureString(title);
-            DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, title, new Vector2(center.X, newLoc.Y + titleS.Y), Color.Black, steampunkOrange, new Vector2(titleS.X / 2, titleS.Y / 2), 1f);
+            Vector2 titleSize = ScreenManager.LargeSteampunk.MeasureString(title);
+            DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, title, new Vector2(center.X, popupTopLeft.Y + titleSize.Y), Color.Black, steampunkOrange, new Vector2(titleSize.X / 2, titleSize.Y / 2), 1f);
 
             TextureLoc loc;
             Color drawColor;
@@ -371,18 +371,18 @@ namespace PlatformHack
 
                 if (ChestLevelList.Contains(loc.index))
                 {
-                    int temp = loc.index;
-                    if(temp == 2)
-                        temp = 3;
+                    int chestLevel = loc.index;
+                    if(chestLevel == 2)
+                        chestLevel = 3;
                     Vector2 newChestLoc = new Vector2(loc.position.X - 20, loc.position.Y - 20);
-                    if (game.currentLevel.player.playerInventory.CheckTreasureChest(temp) == true)
+                    if (game.currentLevel.player.playerInventory.CheckTreasureChest(chestLevel) == true)
                     {
                         spriteBatch.Draw(ChestIcon, newChestLoc + new Vector2(1, 1), null, Color.Black, 0f, new Vector2(10, 10), 1f, SpriteEffects.None, 0f);
                         spriteBatch.Draw(ChestIcon, newChestLoc, null, steampunkOrange, 0f, new Vector2(10, 10), 1f, SpriteEffects.None, 0f);
 
                         if (loc.state == 2)
                         {
-                            treasureName = "Treasure Found: " + Chest.GetTreasureName(temp);
+                            treasureName = "Treasure Found: " + Chest.GetTreasureName(chestLevel);
                         }
                     }
                     else
@@ -399,7 +399,7 @@ namespace PlatformHack
             }
             
 
-            Vector2 NamePosition = new Vector2(center.X, center.Y + TopLeft.Y - 100);
+            Vector2 NamePosition = new Vector2(center.X, center.Y + popupOrigin.Y - 100);
             Vector2 StringSize = ScreenManager.Font.MeasureString(levelName);
             Vector2 NameOrigin = new Vector2(StringSize.X/2, StringSize.Y/2);
 
@@ -412,8 +412,8 @@ namespace PlatformHack
 
             DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.Font, treasureName, NamePosition, Color.White, Color.Black, NameOrigin, .8f);
 
-            spriteBatch.Draw(game.TextureLoader.MenuTextures.LeftTriggerButton, newLoc + new Vector2(39, 33), Color.White);
-            spriteBatch.Draw(game.TextureLoader.MenuTextures.RightTriggerButton,  newLoc + new Vector2(1097, 556), Color.White);
+            spriteBatch.Draw(game.TextureLoader.MenuTextures.LeftTriggerButton, popupTopLeft + new Vector2(39, 33), Color.White);
+            spriteBatch.Draw(game.TextureLoader.MenuTextures.RightTriggerButton,  popupTopLeft + new Vector2(1097, 556), Color.White);
 
             spriteBatch.End();
         }

@@ -278,11 +278,11 @@ namespace PlatformHack
 
 
 
-            Vector2 ss = new Vector2(spriteBatch.GraphicsDevice.Viewport.TitleSafeArea.Center.X, spriteBatch.GraphicsDevice.Viewport.TitleSafeArea.Height - 100);
+            Vector2 namePosition = new Vector2(spriteBatch.GraphicsDevice.Viewport.TitleSafeArea.Center.X, spriteBatch.GraphicsDevice.Viewport.TitleSafeArea.Height - 100);
             Vector2 stringSize = ScreenManager.Font.MeasureString(levelName);
             Vector2 origin = new Vector2(stringSize.X / 2, stringSize.Y/2);
             // draw the selected level's name
-            DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.Font, levelName, ss,
+            DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.Font, levelName, namePosition,
                 Color.White, Color.Black, origin, 1f);
 
             spriteBatch.End();
