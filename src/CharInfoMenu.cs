@@ -261,7 +261,7 @@ namespace PlatformHack
 
         private void DrawHealthBar(SpriteBatch spriteBatch, float curHealth, float totalHealth, Rectangle rec, Color col)
         {
-            float percent = (float)curHealth / (float)totalHealth;
+            float percent = curHealth / totalHealth;
             int fullwidth = (int)Math.Round((double)(rec.Width * percent));
 
             Rectangle fullRec = rec;

@@ -46,7 +46,7 @@ namespace PlatformHack
             SpriteFont font = ScreenManager.Font;
 
             Vector2 position = new Vector2(350, 700);
-            Vector2 origin = new Vector2(0, (float)(font.LineSpacing / 2));
+            Vector2 origin = new Vector2(0, font.LineSpacing / 2);
             
             spriteBatch.Begin();
 

@@ -330,7 +330,7 @@ namespace PlatformHack
         {
             // Divides current by total hit points, scales the ratio to 0–100 and rounds it. For
             // example, 37 of 120 gives 30.83, which becomes 31.
-            int hp = (int)Math.Round((float)((float)lev.player.hitPoints / (float)lev.player.TotalHitPoints) * (100));
+            int hp = (int)Math.Round(((float)lev.player.hitPoints / (float)lev.player.TotalHitPoints) * (100));
             return hp;
         }
 
@@ -339,7 +339,7 @@ namespace PlatformHack
         {
             // Uses the same scaling for power points. For example, 50 of 80 gives exactly 62.5,
             // and Math.Round turns it into 62 because ties round to the even number.
-            int sp = (int)Math.Round((float)((float)lev.player.powerPoints / (float)lev.player.TotalPowerPoints) * (100));
+            int sp = (int)Math.Round(((float)lev.player.powerPoints / (float)lev.player.TotalPowerPoints) * (100));
             return sp;
         }
 

@@ -104,7 +104,7 @@ namespace PlatformHack
             SpriteBatch spriteBatch = this.ScreenManager.SpriteBatch;
             SpriteFont font = base.ScreenManager.Font;
             Viewport viewport = this.ScreenManager.GraphicsDevice.Viewport;
-            Vector2 fontSize = new Vector2((float)viewport.Width, (float)viewport.Height);
+            Vector2 viewportSize = new Vector2(viewport.Width, viewport.Height);
             Rectangle rect = new Rectangle(viewport.Bounds.Center.X - 400, viewport.Bounds.Center.Y - 150, 800, 300);
                             
             Vector2 panelOffset = new Vector2(rect.X + 50, rect.Y + 50);

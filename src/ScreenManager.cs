@@ -315,7 +315,7 @@ namespace PlatformHack
 
             spriteBatch.Draw(blankTexture,
                              new Rectangle(0, 0, viewport.Width, viewport.Height),
-                             new Color(0, 0, 0, (int)alpha));
+                             new Color(0, 0, 0, alpha));
             spriteBatch.End();
         }
 
