@@ -52,8 +52,7 @@ namespace PlatformHack
 
             LoadingScreen.Load(ScreenManager, true, e.PlayerIndex, game, new GameplayScreen(game));
             game.gameInput.gamePlayerIndex = e.PlayerIndex;
-            string temp = menuEntry.Text.Substring(0, 1);
-            game.TestGame(Int32.Parse(temp));
+            game.TestGame(Int32.Parse(menuEntry.Text.Substring(0, 1)));
         }
 
         // Confirm Exit

@@ -255,7 +255,7 @@ namespace PlatformHack
             if (game != null)
             {
                 game.gameState = GameState.Play;
-                game.MenuCloseTimer = TimeSpan.FromSeconds((double)game.MenuCloseTime);
+                game.MenuCloseTimer = TimeSpan.FromSeconds(game.MenuCloseTime);
             }
             base.ExitScreen();
         }
@@ -332,12 +332,9 @@ namespace PlatformHack
             Vector2 titleSize = ScreenManager.LargeSteampunk.MeasureString(title);
             DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, title, new Vector2(center.X, popupTopLeft.Y + titleSize.Y), Color.Black, steampunkOrange, new Vector2(titleSize.X / 2, titleSize.Y / 2), 1f);
 
-            TextureLoc loc;
             Color drawColor;
-            foreach (TextureLoc pl in PathLocations)
+            foreach (TextureLoc loc in PathLocations)
             {
-                loc = pl;
-
                 drawColor = Color.Gray;
                 if (loc.state > 0)
                 {
@@ -350,10 +347,8 @@ namespace PlatformHack
             string levelName = "";
             string treasureName = "";
 
-            foreach (TextureLoc ll in LevelLocations)
+            foreach (TextureLoc loc in LevelLocations)
             {
-                loc = ll;
-
                 drawColor = Color.Gray;
                 if (loc.state == 1)
                 {

@@ -147,8 +147,7 @@ namespace PlatformHack
 
         private TextureLoc LoadPath(Vector2 position, int index, int maxIndex)
         {
-            string s = "Menu/Map/Path" + index;
-            Texture2D iconT = game.Content.Load<Texture2D>(s); 
+            Texture2D iconT = game.Content.Load<Texture2D>("Menu/Map/Path" + index); 
 
             return new TextureLoc(position, iconT, LevelLocations[index].index + 1  , maxIndex, "Path"+index);
         }
@@ -242,32 +241,30 @@ namespace PlatformHack
             {
                 //drawing the path below everything else
                 //Same formatting as level selection
-                TextureLoc tempTextureLoc = path;
                 Color color = Color.Gray;
-                if (tempTextureLoc.state > 0)
+                if (path.state > 0)
                 {
                     color = Color.White;
                 }
-                spriteBatch.Draw(tempTextureLoc.texture, tempTextureLoc.position, color);
+                spriteBatch.Draw(path.texture, path.position, color);
             }
             string levelName = "";
 
             foreach (TextureLoc loc in LevelLocations)
             {
-                TextureLoc tempTextureLoc = loc;
                 Color color = Color.Gray;
-                if (tempTextureLoc.state == 1)
+                if (loc.state == 1)
                 {
                     color = Color.White;
                 }
-                else if (tempTextureLoc.state == 2)
+                else if (loc.state == 2)
                 {
                     color = new Color(217, 150, 54);
-                    levelName = Level.GetLevelName(tempTextureLoc.index);
+                    levelName = Level.GetLevelName(loc.index);
                 }
 
-                spriteBatch.Draw (tempTextureLoc.texture, tempTextureLoc.position + new Vector2(2,2), Color.Black);
-                spriteBatch.Draw(tempTextureLoc.texture, tempTextureLoc.position, color);
+                spriteBatch.Draw (loc.texture, loc.position + new Vector2(2,2), Color.Black);
+                spriteBatch.Draw(loc.texture, loc.position, color);
             }
 
 
