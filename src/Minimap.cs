@@ -82,8 +82,8 @@ namespace PlatformHack
             }
 
             //draw a square for player location
-            int pX = lev.player.BoundingRectangle.X / 64;
-            int pY = lev.player.BoundingRectangle.Y / 48;
+            int pX = lev.player.BoundingRectangle.X / Tile.Width;
+            int pY = lev.player.BoundingRectangle.Y / Tile.Height;
             Rectangle playerBlock = getMapBlock(pX, pY, scale, TopLeftPixel);
             DrawPrimitives.drawRectangle(playerBlock.Left, playerBlock.Top, playerBlock.Right, playerBlock.Bottom, lev, Color.Red, spriteBatch, true, 0);
         }
@@ -178,8 +178,8 @@ namespace PlatformHack
             int h = lev.tiles.GetLength(1); //height
             int w = lev.tiles.GetLength(0); //width
             Color[] colorArray = new Color[w * h];
-            int pX = lev.player.BoundingRectangle.X / 64;
-            int pY = lev.player.BoundingRectangle.Y / 48;
+            int pX = lev.player.BoundingRectangle.X / Tile.Width;
+            int pY = lev.player.BoundingRectangle.Y / Tile.Height;
             drawPlayerLoc(colorArray, w, pX, pY); //marks player location on minimap color array
             return colorArray;
         }
@@ -236,8 +236,8 @@ namespace PlatformHack
                 }
             }
             //draw a square for player location
-            int pX = lev.player.BoundingRectangle.X / 64;
-            int pY = lev.player.BoundingRectangle.Y / 48;
+            int pX = lev.player.BoundingRectangle.X / Tile.Width;
+            int pY = lev.player.BoundingRectangle.Y / Tile.Height;
             drawPlayerLoc(colorArray, w, pX, pY); //marks player location on minimap color array
             return colorArray; //givin the color array of the map
         }
@@ -353,24 +353,24 @@ namespace PlatformHack
             int halfTileX = numTilesX / 2;
 
             int xOffset = 0;
-            if (lev.player.BoundingRectangle.X / 64 > halfTileX)
+            if (lev.player.BoundingRectangle.X / Tile.Width > halfTileX)
             {
-                xOffset = lev.player.BoundingRectangle.X / 64 - halfTileX; //start at some offset
+                xOffset = lev.player.BoundingRectangle.X / Tile.Width - halfTileX; //start at some offset
             }
 
             int yOffset = 0;
-            if (lev.player.BoundingRectangle.Y / 48 > halfTileY)
+            if (lev.player.BoundingRectangle.Y / Tile.Height > halfTileY)
             {
-                yOffset = lev.player.BoundingRectangle.Y / 48 - halfTileY; //start at some offset
+                yOffset = lev.player.BoundingRectangle.Y / Tile.Height - halfTileY; //start at some offset
             }
 
-            if (!((lev.player.BoundingRectangle.X / 64) < lev.tiles.GetLength(0) - halfTileX)) //if near right edge
+            if (!((lev.player.BoundingRectangle.X / Tile.Width) < lev.tiles.GetLength(0) - halfTileX)) //if near right edge
             {
-                xOffset += lev.tiles.GetLength(0) - halfTileX - (lev.player.BoundingRectangle.X / 64); //adjust offset to anchor map rectangle
+                xOffset += lev.tiles.GetLength(0) - halfTileX - (lev.player.BoundingRectangle.X / Tile.Width); //adjust offset to anchor map rectangle
             }
-            if (!((lev.player.BoundingRectangle.Y / 48) < lev.tiles.GetLength(1) - halfTileY)) //if near bottom
+            if (!((lev.player.BoundingRectangle.Y / Tile.Height) < lev.tiles.GetLength(1) - halfTileY)) //if near bottom
             {
-                yOffset += lev.tiles.GetLength(1) - halfTileY - (lev.player.BoundingRectangle.Y / 48); //adjust offset to anchor map rectangle
+                yOffset += lev.tiles.GetLength(1) - halfTileY - (lev.player.BoundingRectangle.Y / Tile.Height); //adjust offset to anchor map rectangle
             }
 
             Rectangle ret = new Rectangle(xOffset, yOffset, numTilesX, numTilesY);
@@ -398,10 +398,10 @@ namespace PlatformHack
             }
 
             //draw the fog of war and player location after every tile move if needed
-            Vector2 nextTile = new Vector2((lev.player.BoundingRectangle.Y / 48), (lev.player.BoundingRectangle.X / 64));
+            Vector2 nextTile = new Vector2((lev.player.BoundingRectangle.Y / Tile.Height), (lev.player.BoundingRectangle.X / Tile.Width));
             if (prevTile != nextTile)
             {
-                if (fow.updateMazeFog((lev.player.BoundingRectangle.Y / 48), (lev.player.BoundingRectangle.X / 64)))
+                if (fow.updateMazeFog((lev.player.BoundingRectangle.Y / Tile.Height), (lev.player.BoundingRectangle.X / Tile.Width)))
                 {
                     if (FOWTexture != null)
                         FOWTexture.Dispose();
