@@ -16,13 +16,13 @@ namespace PlatformHack
         private Dictionary<string, Song> musicLibrary;
         private ContentManager content;
         private GameOptions options;
-        private Random r;
+        private Random random;
         
         public GameAudio(IServiceProvider serviceProvider, ref GameOptions options)
         {
             this.options = options;
 
-            r = new Random(DateTime.Now.GetHashCode());
+            random = new Random(DateTime.Now.GetHashCode());
             
             content = new ContentManager(serviceProvider, "Content");
 
@@ -302,7 +302,7 @@ namespace PlatformHack
             if (options.soundOption == GameOptions.SoundOptions.On)
             {
                 List<SoundEffect> sounds = SoundLibrary[soundName];
-                sounds[r.Next(0, sounds.Count)].Play();
+                sounds[random.Next(0, sounds.Count)].Play();
             }
         }
         private void PlaySound(SoundEffect SE)

@@ -383,10 +383,10 @@ namespace PlatformHack
         {
             int h = lev.tiles.GetLength(1); //height
             int w = lev.tiles.GetLength(0); //width
-            Texture2D MapTexture = new Texture2D(spriteBatch.GraphicsDevice, w, h); //initialize the texture with the proper dimensions
-            MapTexture.SetData(colorArray); //copies contents of color array into the texture
+            Texture2D texture = new Texture2D(spriteBatch.GraphicsDevice, w, h); //initialize the texture with the proper dimensions
+            texture.SetData(colorArray); //copies contents of color array into the texture
 
-            return MapTexture;
+            return texture;
         }
 
         //stores a texture into RAM so don't need to rewrite it every frame.
