@@ -82,9 +82,9 @@ namespace PlatformHack
             gameList.Add(new SaveGameData());
         }
 
-        public SaveGameList(List<SaveGameData> SaveGameList)
+        public SaveGameList(List<SaveGameData> savedGames)
         {
-            gameList = SaveGameList;
+            gameList = savedGames;
         }
 
         public SaveGameList UpdateSavedGameData(int index, SaveGameData data)

@@ -185,20 +185,20 @@ namespace PlatformHack
             levelPath = "Content/" + levelPath;
 
             // Find the path of the level file.
-            bool result;
+            bool levelFileFound;
 
             try
             {
                 StreamReader test = new StreamReader(TitleContainer.OpenStream(levelPath));
                 test.Close();
-                result = true;
+                levelFileFound = true;
             }
             catch 
             {                
-                result = false;
+                levelFileFound = false;
             }
 
-            if (!result)
+            if (!levelFileFound)
             {
                 //no more levels
                 gameState = GameState.GameOver;
@@ -271,22 +271,22 @@ namespace PlatformHack
         /// <summary>
         /// exit the level
         /// </summary>
-        public void ExitLevel(int lev)
+        public void ExitLevel(int level)
         {  
             //keep the highest unlocked level
-            int thisLevel;
+            int highestLevel;
 
-            if (lev < thisSaveGameData.levelUnlocked)
+            if (level < thisSaveGameData.levelUnlocked)
             {
-                thisLevel = thisSaveGameData.levelUnlocked;
+                highestLevel = thisSaveGameData.levelUnlocked;
             }
             else
             {
-                thisLevel = lev;
+                highestLevel = level;
             }
 
             //save the data
-            thisSaveGameData = new SaveGameData(thisLevel, currentLevel.player.playerInventory, currentLevel.player.playerExperience, currentLevel.player.playerPowers, thisSaveGameData.charName, thisSaveGameData.BanditDead, thisSaveGameData.SpiderDead, thisSaveGameData.DragonDead, thisSaveGameData.MummyDead, thisSaveGameData.RobotDead);
+            thisSaveGameData = new SaveGameData(highestLevel, currentLevel.player.playerInventory, currentLevel.player.playerExperience, currentLevel.player.playerPowers, thisSaveGameData.charName, thisSaveGameData.BanditDead, thisSaveGameData.SpiderDead, thisSaveGameData.DragonDead, thisSaveGameData.MummyDead, thisSaveGameData.RobotDead);
             thisSaveGameList.UpdateSavedGameData(SavedGameIndex, thisSaveGameData);
             GameSaveRequested = true;
 
@@ -294,7 +294,7 @@ namespace PlatformHack
             DisplayFadePopup("Stage Complete!", 2f);
             gameAudio.playSound("ExitLevel");
 
-            LoadLevel(lev);
+            LoadLevel(level);
         }
 
         public void DisplayScriptPopup(ScriptTrigger script)
