@@ -262,7 +262,7 @@ namespace PlatformHack
         private void DrawHealthBar(SpriteBatch spriteBatch, float curHealth, float totalHealth, Rectangle rec, Color col)
         {
             float percent = curHealth / totalHealth;
-            int fullwidth = (int)Math.Round((double)(rec.Width * percent));
+            int fullwidth = (int)Math.Round(rec.Width * percent);
 
             Rectangle fullRec = rec;
             fullRec.Width = fullwidth;

@@ -373,9 +373,7 @@ namespace PlatformHack
                 yOffset += lev.tiles.GetLength(1) - halfTileY - (lev.player.BoundingRectangle.Y / Tile.Height); //adjust offset to anchor map rectangle
             }
 
-            Rectangle ret = new Rectangle(xOffset, yOffset, numTilesX, numTilesY);
-
-            return ret;
+            return new Rectangle(xOffset, yOffset, numTilesX, numTilesY);
         }
 
         //makes a texture ready to be drawn from a 1-D color[] for an image stored in memory, (in this case to create the map texture we'll blit to the screen)
