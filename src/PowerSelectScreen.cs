@@ -434,7 +434,7 @@ namespace PlatformHack
             Vector2 centerOrigin = new Vector2(game.TextureLoader.HUDTextures.SelectPopupBG.Width / 2, game.TextureLoader.HUDTextures.SelectPopupBG.Height / 2);
 
 
-            Vector2 newCenterPos = new Vector2(centerPos.X - centerOrigin.X, centerPos.Y - centerOrigin.Y);
+            Vector2 popupTopLeft = new Vector2(centerPos.X - centerOrigin.X, centerPos.Y - centerOrigin.Y);
 
             // ----------------
             // draw our popup
@@ -454,7 +454,7 @@ namespace PlatformHack
 
             // display the title
             DrawPrimitives.DrawShadowedString(spriteBatch, ScreenManager.LargeSteampunk, title,
-                new Vector2(centerPos.X, (newCenterPos.Y + powerSelectTitleSize.Y)), Color.Black, menuTitleColor,
+                new Vector2(centerPos.X, (popupTopLeft.Y + powerSelectTitleSize.Y)), Color.Black, menuTitleColor,
                 new Vector2(powerSelectTitleSize.X / 2, powerSelectTitleSize.Y / 2), 1.0f);
 
             Vector2 origin = centerPos - new Vector2(bgTexture.Width / 2, bgTexture.Height / 2);
@@ -567,13 +567,13 @@ namespace PlatformHack
 
             // --------
             // Left Trigger Key
-            spriteBatch.Draw(game.TextureLoader.MenuTextures.LeftTriggerButton, newCenterPos
+            spriteBatch.Draw(game.TextureLoader.MenuTextures.LeftTriggerButton, popupTopLeft
                 + new Vector2(39, 33), Color.White);
 
 
             // -----------
             // Right Trigger Key
-            spriteBatch.Draw(game.TextureLoader.MenuTextures.RightTriggerButton, newCenterPos
+            spriteBatch.Draw(game.TextureLoader.MenuTextures.RightTriggerButton, popupTopLeft
                 + new Vector2(1097, 556), Color.White);
 
             spriteBatch.End();
