@@ -64,8 +64,8 @@ namespace PlatformHack
         public PlatformerGame()
         {
             graphics = new GraphicsDeviceManager(this);
-            graphics.PreferredBackBufferWidth = 1280;
-            graphics.PreferredBackBufferHeight = 720;
+            graphics.PreferredBackBufferWidth = GameConstants.BackBufferWidth;
+            graphics.PreferredBackBufferHeight = GameConstants.BackBufferHeight;
             Content.RootDirectory = "Content";
 
             // Create the Game Services/Components
