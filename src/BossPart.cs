@@ -547,7 +547,7 @@ namespace PlatformHack
             {
                 if (beam.BoundingRectangle.Intersects(CollisionBoundingRectangle))
                 {
-                    if (Collision.IntersectLineRectangle2(beam.beam.A, beam.beam.B, CollisionBoundingRectangle))
+                    if (Collision.IntersectLineRectangle(beam.beam.A, beam.beam.B, CollisionBoundingRectangle))
                     {
                         return true;
                     }

@@ -929,7 +929,7 @@ namespace PlatformHack
             return false; // lines don't intercept
         }
 
-        public static bool IntersectLineRectangle2(Vector2 A, Vector2 B, Rectangle Rec)
+        public static bool IntersectLineRectangle(Vector2 A, Vector2 B, Rectangle Rec)
         {
             Vector2 topLeft = new Vector2(Rec.X, Rec.Y);
             Vector2 botLeft = new Vector2(Rec.X, Rec.Y + Rec.Height);

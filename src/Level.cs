@@ -939,7 +939,7 @@ namespace PlatformHack
                 //Check collision with player
                 if (particleBeams[i].BoundingRectangle.Intersects(this.player.BoundingRectangle))
                 {
-                    if (Collision.IntersectLineRectangle2(particleBeams[i].beam.A, particleBeams[i].beam.B, player.BoundingRectangle))
+                    if (Collision.IntersectLineRectangle(particleBeams[i].beam.A, particleBeams[i].beam.B, player.BoundingRectangle))
                     {
                         // Beams pass false as the third argument, as traps do, while enemy bullets
                         // pass true.
@@ -1070,7 +1070,7 @@ namespace PlatformHack
                         {
                             if (beam.BoundingRectangle.Intersects(enemies[i].BoundingRectangle))
                             {
-                                if (Collision.IntersectLineRectangle2(beam.beam.A, beam.beam.B, enemies[i].BoundingRectangle))
+                                if (Collision.IntersectLineRectangle(beam.beam.A, beam.beam.B, enemies[i].BoundingRectangle))
                                 {
                                     // The hit takes its facing from the player, not from the
                                     // beam's direction.
@@ -1086,7 +1086,7 @@ namespace PlatformHack
                         {
                             if (beam.BoundingRectangle.Intersects(nestList[i].BoundingRectangle))
                             {
-                                if (Collision.IntersectLineRectangle2(beam.beam.A, beam.beam.B, nestList[i].BoundingRectangle))
+                                if (Collision.IntersectLineRectangle(beam.beam.A, beam.beam.B, nestList[i].BoundingRectangle))
                                 {
                                     nestList[i].Hit(beam.damage);
                                 }

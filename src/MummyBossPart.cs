@@ -313,7 +313,7 @@ namespace PlatformHack
                 {
                     // The beam is a segment from A to B; it hits when that segment crosses the
                     // collision rectangle, with no pixel test.
-                    if (Collision.IntersectLineRectangle2(beam.beam.A, beam.beam.B, CollisionBoundingRectangle))
+                    if (Collision.IntersectLineRectangle(beam.beam.A, beam.beam.B, CollisionBoundingRectangle))
                     {
                         return true;
                     }

@@ -237,7 +237,7 @@ namespace PlatformHack
                 case TrapType.SpinningBlades:
                     if (p.BoundingRectangle.Intersects(BoundingRectangle))
                     {
-                        if (Collision.IntersectLineRectangle2(beam.A, beam.B, p.BoundingRectangle))
+                        if (Collision.IntersectLineRectangle(beam.A, beam.B, p.BoundingRectangle))
                             return true;
                     }
                     break;
