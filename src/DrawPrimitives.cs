@@ -208,14 +208,13 @@ namespace PlatformHack
                 circlePixel = new Texture2D(spriteBatch.GraphicsDevice, 1, 1);
                 circlePixel.SetData(new[] { Color.White });
             }
-            Texture2D whitePixel = circlePixel;
             Vector2 loc;
             float rot = 0;
 
             while (rot < (float)(Math.PI * 2))
             {
                 loc = new Vector2((float)(origin.X + radius * Math.Cos(rot)), (float)(origin.Y + radius * Math.Sin(rot) * -1));
-                spriteBatch.Draw(whitePixel, loc, col);
+                spriteBatch.Draw(circlePixel, loc, col);
                 rot += (float)(Math.PI / 180);
             }
         }
